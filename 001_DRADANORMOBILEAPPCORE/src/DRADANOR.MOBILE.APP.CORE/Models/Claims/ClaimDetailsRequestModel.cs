@@ -1,0 +1,32 @@
+using Dradanor.Mobile.App.Core.ApplicationObjects;
+using Dradanor.Mobile.App.Core.Interfaces;
+using MvvmCross;
+
+namespace Dradanor.Mobile.App.Core.Models.Claims;
+
+public class ClaimDetailsRequestModel : IBaseRequest
+{
+	private readonly AppSession _app;
+
+	public string ClaimIdentifier { get; set; }
+
+	public string ClaimSequenceNumber { get; set; }
+
+	public string ApplicationId { get; set; }
+
+	public string SubscriberIdentifier { get; set; }
+
+	public ClaimDetailsRequestModel()
+	{
+		_app = Mvx.IoCProvider.Resolve<AppSession>();
+	}
+
+	public ParameterList Parameters()
+	{
+		ParameterList obj = ParameterList.Create("ClaimIdentifier", ClaimIdentifier);
+		obj.Add("ClaimSequenceNumber", ClaimSequenceNumber);
+		obj.Add("ApplicationId", "AccessBlue");
+		obj.Add("SubscriberIdentifier", _app.MemberSummary?.ContractIdentifier);
+		return obj;
+	}
+}

@@ -1,0 +1,9 @@
+using Dradanor.Mobile.App.Core.Models.CostAndBalances.Costs;
+
+namespace Dradanor.Mobile.App.Core.Interfaces.Costs
+{
+    public interface IArgument
+    {
+        RequestId RequestId { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Dradanor.Mobile.App.Core.Interfaces.Device
+{
+    public interface IDeviceConfig
+    {
+        string AppStoreLink { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Dradanor.Mobile.App.Core.Interfaces.Factories
+{
+    public interface IHttpResponseFactory
+    {
+        Task<T> HandleResponse<T>(HttpResponseMessage response);
+    }
+}

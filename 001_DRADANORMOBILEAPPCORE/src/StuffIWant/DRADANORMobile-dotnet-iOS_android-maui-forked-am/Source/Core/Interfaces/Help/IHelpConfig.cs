@@ -1,0 +1,7 @@
+namespace Dradanor.Mobile.App.Core.Interfaces.Help
+{
+    public interface IHelpConfig
+    {
+        Task<string> GetHelpUrl();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Dradanor.Mobile.App.Core.Interfaces.Helpers
+{
+    public interface IFormatterService
+    {
+        string FormatPhoneNumber(string number);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Dradanor.Mobile.App.Core.Interfaces.Helpers
+{
+    public interface IWebBrowserService
+    {
+        void OpenWebPage(string uri);
+    }
+}

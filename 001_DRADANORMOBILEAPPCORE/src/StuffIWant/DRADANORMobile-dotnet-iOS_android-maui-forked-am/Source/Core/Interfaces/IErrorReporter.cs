@@ -1,0 +1,7 @@
+namespace Dradanor.Mobile.App.Core.Interfaces
+{
+    public interface IErrorReporter
+    {
+        void ReportError(string error);
+    }
+}

@@ -1,0 +1,10 @@
+namespace Dradanor.Mobile.App.Core.Interfaces
+{
+    public interface ISessionTimeoutService
+    {
+        bool ServiceRunning { get; set; }
+        void Start();
+        void Stop();
+        void Restart();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Dradanor.Mobile.App.Core.Interfaces.Proxies
+{
+    public interface IActiveContractArgument
+    {
+        string ContractId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Dradanor.Mobile.App.Core.Interfaces.Proxies
+{
+    public interface IActiveMemberCimKeyArgument : IActiveContractArgument
+    {
+        string CimKey { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Dradanor.Mobile.App.Core.Interfaces.Proxies
+{
+    public interface IActiveMemberMemberCodeArgument : IActiveContractArgument
+    {
+        string MemberCode { get; set; }
+    }
+}

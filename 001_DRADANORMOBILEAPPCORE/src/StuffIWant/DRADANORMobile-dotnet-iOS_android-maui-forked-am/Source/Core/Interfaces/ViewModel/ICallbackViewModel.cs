@@ -1,0 +1,7 @@
+namespace Dradanor.Mobile.App.Core.Interfaces.ViewModel
+{
+    public interface ICallbackViewModel
+    {
+        void CallbackAction();
+    }
+}

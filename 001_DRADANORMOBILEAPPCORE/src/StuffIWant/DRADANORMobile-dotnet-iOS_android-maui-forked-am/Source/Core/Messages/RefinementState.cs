@@ -1,0 +1,8 @@
+namespace Dradanor.Mobile.App.Core.Messages
+{
+    public enum RefinementState
+    {
+        RefineDone,
+        RefineMore
+    }
+}

@@ -1,0 +1,10 @@
+namespace Dradanor.Mobile.App.Core.Models.ContactUs
+{
+    public enum OfficeType
+    {
+        LocalOffice,
+        SalesOffice,
+        MemberInquiryOffice,
+        LifeInsuranceOffice
+    }
+}

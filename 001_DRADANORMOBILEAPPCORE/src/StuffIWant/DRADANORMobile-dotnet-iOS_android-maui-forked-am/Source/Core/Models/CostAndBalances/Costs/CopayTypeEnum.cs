@@ -1,0 +1,13 @@
+namespace Dradanor.Mobile.App.Core.Models.CostAndBalances.Costs
+{
+    public enum CopayTypeEnum
+    {
+        Physician,
+        Specialty,
+        Qbpc,
+        Eyewear,
+        EyeHealthExam,
+        PhysicianEpo,
+        SpecialtyEpo
+    }
+}

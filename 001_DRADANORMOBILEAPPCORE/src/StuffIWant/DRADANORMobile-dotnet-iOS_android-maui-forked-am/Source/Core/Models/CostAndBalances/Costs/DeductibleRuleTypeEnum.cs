@@ -1,0 +1,9 @@
+namespace Dradanor.Mobile.App.Core.Models.CostAndBalances.Costs
+{
+    public enum DeductibleRuleTypeEnum
+    {
+        Aggregate,
+        Counter,
+        AggregateWithCounter
+    }
+}

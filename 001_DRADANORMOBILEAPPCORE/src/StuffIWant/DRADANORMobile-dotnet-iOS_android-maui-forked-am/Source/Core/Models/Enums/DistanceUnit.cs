@@ -1,0 +1,8 @@
+namespace Dradanor.Mobile.App.Core.Models.Enums
+{
+    public enum DistanceUnit
+    {
+        Miles,
+        Kilometers
+    }
+}

@@ -1,0 +1,10 @@
+namespace Dradanor.Mobile.App.Core.Models.Enums
+{
+    public enum ProviderSort
+    {
+        Relevance,
+        NameAsc,
+        NameDesc,
+        DistanceAsc
+    }
+}

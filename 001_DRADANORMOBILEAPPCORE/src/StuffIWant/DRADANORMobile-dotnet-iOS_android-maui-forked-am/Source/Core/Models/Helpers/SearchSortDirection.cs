@@ -1,0 +1,8 @@
+namespace Dradanor.Mobile.App.Core.Models.Helpers
+{
+    public enum SearchSortDirection
+    {
+        Ascending,
+        Descending
+    }
+}

@@ -1,0 +1,9 @@
+namespace Dradanor.Mobile.App.Core.Models.Providers.Enums
+{
+    public enum SortColumn
+    {
+        Relevance,
+        ProviderName,
+        Distance
+    }
+}

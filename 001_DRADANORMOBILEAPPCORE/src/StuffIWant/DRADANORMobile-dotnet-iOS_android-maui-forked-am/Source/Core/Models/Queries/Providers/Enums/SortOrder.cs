@@ -1,0 +1,8 @@
+namespace Dradanor.Mobile.App.Core.Models.Providers.Enums
+{
+    public enum SortOrder
+    {
+        Desc,
+        Asc
+    }
+}

@@ -1,0 +1,9 @@
+namespace Dradanor.Mobile.App.Core.Models.SecureInquiry
+{
+    public enum QuestionType
+    {
+        Claim,
+        Benefit,
+        Other
+    }
+}

@@ -1,0 +1,33 @@
+using Android.App;
+using Android.Graphics;
+using Android.Views;
+using Android.Webkit;
+using Android.Widget;
+using Dradanor.Mobile.App.Core.ApplicationObjects;
+using Dradanor.Mobile.App.Core.Models.SymptomChecker;
+
+namespace Dradanor.Mobile.App.Droid.Helpers.Popups;
+
+public class SymptomImageDetailPopupWindow : BasePopupWindow
+{
+    public SymptomImageDetailPopupWindow(Activity context) : base(context) { }
+
+    public void Show(View container, Point size, SymptomCheckerImageDetail imageDetail)
+    {
+        var window = Inflate(Context, Resource.Layout.symptom_checker_detail_layout, null);
+        SetupWindow(window, size, container);
+
+        var titleTextView = window.FindViewById<TextView>(Resource.Id.detail_title_text);
+        titleTextView.Text = imageDetail.Title;
+
+        var webview = window.FindViewById<WebView>(Resource.Id.detailWebview);
+        webview.LoadData(imageDetail.FormattedSymptomCheckerImageHtml(""), "text/html", "UTF-8");
+
+        var closeButton = window.FindViewById<Button>(Resource.Id.close_button);
+        closeButton.Click += (sender, args) =>
+        {
+            Pw.Dismiss();
+            Pw = null;
+        };
+    }
+}

@@ -1,0 +1,11 @@
+using Android.Widget;
+using Java.Lang;
+
+namespace Dradanor.Mobile.App.Droid.Helpers.ViewHolders
+{
+    public class CallWhenCardViewHolder : Object
+    {
+        public TextView TitleTextView { get; set; }
+        public Button CallWhenButton { get; set; }
+    }
+}

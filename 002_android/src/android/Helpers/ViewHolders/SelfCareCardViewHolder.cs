@@ -1,0 +1,12 @@
+using Android.Widget;
+using Java.Lang;
+
+
+namespace Dradanor.Mobile.App.Droid.Helpers.ViewHolders
+{
+    public class SelfCareCardViewHolder : Object
+    {
+        public TextView TitleTextView { get; set; }
+        public Button SelfCareButton { get; set; }
+    }
+}

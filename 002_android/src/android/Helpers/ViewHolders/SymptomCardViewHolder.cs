@@ -1,0 +1,16 @@
+using Android.Widget;
+using Java.Lang;
+
+
+namespace Dradanor.Mobile.App.Droid.Helpers.ViewHolders
+{
+    public class SymptomCardViewHolder : Object
+    {
+        public TextView TitleTextView { get; set; }
+        public TextView AlternateTitleTextView { get; set; }
+        public LinearLayout TopicsLayout { get; set; }
+        public LinearLayout AlternateTopicsLayout { get; set; }
+        public Button SavedDoctorsButton { get; set; }
+        public Button UrgentCareButton { get; set; }
+    }
+}
