@@ -104,6 +104,7 @@ namespace Dradanor.Mobile.App.Core
 
             // Proxies
             Mvx.IoCProvider.RegisterType<IPortalsPublicBusinessServiceProxy, PortalsPublicBusinessServiceProxy>();
+            Mvx.IoCProvider.RegisterType<ICostsProxy, CostsProxy>();
 
             // JSON serialization library
             Mvx.IoCProvider.RegisterType<IMvxJsonConverter, MvxJsonConverter>();

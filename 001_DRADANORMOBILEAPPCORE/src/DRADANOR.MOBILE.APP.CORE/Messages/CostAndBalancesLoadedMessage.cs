@@ -11,7 +11,7 @@ public class CostAndBalancesLoadedMessage : MvxMessage
     public List<CostDisplayModel> Costs { get; private set; }
     public System.Exception exception { get; private set; }
 
-    public CostAndBalancesLoadedMessage(object sender, BenefitType type, List<CostDisplayModel> cost) : base(sender)
+    public CostAndBalancesLoadedMessage(object sender, BenefitType type, List<CostDisplayModel> cost = null) : base(sender)
     {
         Type = type;
         Costs = cost;

@@ -8,7 +8,7 @@ namespace Dradanor.Mobile.App.Core.Messages
         public string RefinementName { get; private set; }
         public string RefinementValue { get; private set;  }
         
-        public RefineMessage(object sender, RefinementState newState, string name, string value)
+        public RefineMessage(object sender, RefinementState newState, string name, string value = null)
             : base(sender)
         {
             CurrentState = newState;

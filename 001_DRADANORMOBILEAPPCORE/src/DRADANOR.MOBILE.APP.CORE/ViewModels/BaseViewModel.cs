@@ -66,6 +66,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels
         };
 
         protected readonly IMvxNavigationService jp;
+        protected IMvxNavigationService NavigationService => jp;
         protected readonly IFeatureFlagsService? _featureFlagsService;
         protected FeatureFlag? _subrogationFeatureFlag;
 
@@ -536,7 +537,8 @@ namespace Dradanor.Mobile.App.Core.ViewModels
             SymptomChecker,
             IdCard,
             InjuryorIllness,
-            Forms
+            Forms,
+            MyBenefits, BenefitsSearch, Dependents, PreAuth, Prescriptions, BenefitsSummary, FindAProvider, PlanDocuments
         }
 
         public async Task ShowSection(Section item)

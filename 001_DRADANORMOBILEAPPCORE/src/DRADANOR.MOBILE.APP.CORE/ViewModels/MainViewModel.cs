@@ -8,7 +8,6 @@ using MvvmCross.Navigation;
 using System.Threading.Tasks;
 using Dradanor.Mobile.App.Core.Interfaces.Utils;
 using Dradanor.Mobile.App.Core.Models.Providers;
-using Dradanor.Mobile.App.Core.Navigation;
 using Dradanor.Mobile.App.Core.Utils;
 using Dradanor.Mobile.App.Core.ViewModels.Providers;
 using MvvmCross.ViewModels;

@@ -1,5 +1,4 @@
 using Dradanor.Mobile.App.Core.ApplicationObjects;
-using Dradanor.Mobile.App.Core.Interfaces.Claims;
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Serialization;

@@ -13,6 +13,7 @@ using MvvmCross.Navigation;
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using ServiceAvailability = Dradanor.Mobile.App.Core.Models.ServiceAvailability;
 
 namespace Dradanor.Mobile.App.Core.ViewModels.Menu
 {

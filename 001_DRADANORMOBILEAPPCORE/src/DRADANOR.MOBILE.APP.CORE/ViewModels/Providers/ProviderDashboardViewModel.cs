@@ -359,7 +359,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels.Providers
         public void ShowProviderDetail(ProviderModel provider)
         {
           var serialized = JsonSerializer.Serialize(provider);
-            _ = jp.Navigate<ProviderDetailViewModel>(serialized);
+            _ = jp.Navigate<ProviderDetailViewModel, ProviderModel>(provider);
         }
 
         MvxCommand<FacetModel> _refinementSelectedCommand;

@@ -6,7 +6,6 @@ using Dradanor.Mobile.App.Core.Interfaces.Utils;
 using Dradanor.Mobile.App.Core.Messages;
 using Dradanor.Mobile.App.Core.Models.Helpers;
 using Dradanor.Mobile.App.Core.Models.Providers;
-using Dradanor.Mobile.App.Core.Navigation;
 using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.Navigation;
@@ -101,6 +100,8 @@ namespace Dradanor.Mobile.App.Core.ViewModels.UrgentCare
         }
 
         ProviderNetworkModel _providerNetwork;
+
+        public string Plan => ProviderNetwork?.Name;
 
         public ProviderNetworkModel ProviderNetwork
         {

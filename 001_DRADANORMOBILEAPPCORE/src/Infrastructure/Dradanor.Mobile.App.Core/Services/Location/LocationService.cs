@@ -10,7 +10,7 @@ using Dradanor.Mobile.App.Core.ApplicationObjects.Logging;
 
 namespace Dradanor.Mobile.App.Core.Services.Location;
 
-public class LocationServicesCheckerService : ILocationServicesCheckerService
+public abstract class LocationServicesCheckerService : ILocationServicesCheckerService
 {
     CancellationTokenSource cts;
 
@@ -19,6 +19,9 @@ public class LocationServicesCheckerService : ILocationServicesCheckerService
     private const double dradanorLONG = -91.080467;
 
     private Microsoft.Maui.Devices.Sensors.Location _defaultLocation;
+
+    public abstract bool AreLocationServicesEnabled(object context);
+    public abstract bool AreLocationServicesEnabled();
 
     // Gets the city Baton Rouge LA.
     public string GetDefaultCity() => "Baton Rouge LA";

@@ -12,6 +12,7 @@ using MvvmCross;
 using MvvmCross.Plugin.Messenger;
 using Microsoft.Maui.ApplicationModel;
 using Dradanor.Mobile.App.Core.Utils;
+using Dradanor.Mobile.App.Core.UserExceptions;
 
 namespace Dradanor.Mobile.App.Core.Services
 {

@@ -63,5 +63,7 @@ public enum ServiceType
 	/// <summary>
 	/// Forms
 	/// </summary>
-	Forms
+	Forms,
+	ProtectedBenefitsSearch,
+	ProtectedBenefitsSummary
 }

@@ -43,5 +43,9 @@ public enum FeatureFlagType
 	/// <summary>
 	/// Subrogation (Android)
 	/// </summary>
-	EnableSubrogationForAndroid = 7
+	EnableSubrogationForAndroid = 7,
+	FindADoctorSapphireIOS = 8,
+	FindADoctorSapphireAndroid = 9,
+	EnableBypassCertificatePinning = 10,
+	EnableSubrogation = 11
 }

@@ -3,6 +3,7 @@ using Dradanor.Mobile.App.Core.Interfaces;
 using Dradanor.Mobile.App.Core.Interfaces.Services;
 using Dradanor.Mobile.App.Core.Models.IdCard;
 using System.Threading.Tasks;
+using MvvmCross;
 
 namespace Dradanor.Mobile.App.Core.Services.IdCard
 {
@@ -13,6 +14,8 @@ namespace Dradanor.Mobile.App.Core.Services.IdCard
 
         private const string IdCardUri = "MemberMobile/v2/IdCards/GetIdCardImage";
         private const string IdCardValidContractUri = "MemberMobile/v2/IdCards/GetContractsWithValidIdCards";
+        private const string GoogleWalletUri = "membermobile/v2/Wallet/GooglePass?ContractId=";
+        private const string AppleWalletUri = "membermobile/v2/Wallet/ApplePass?ContractId=";
 
         private const string BaseFileName = "IdCard";
 
@@ -20,6 +23,11 @@ namespace Dradanor.Mobile.App.Core.Services.IdCard
         {
             _httpClientService = httpClientService;
             _localDataService = localDataService;
+        }
+
+        protected IdCardService()
+            : this(Mvx.IoCProvider.Resolve<IHttpClientService>(), Mvx.IoCProvider.Resolve<ILocalDataService>())
+        {
         }
 
         public async Task<IdCardModel> GetIdCard(IdCardRequest idCardRequest)
@@ -59,6 +67,17 @@ namespace Dradanor.Mobile.App.Core.Services.IdCard
         public void ClearAllIdCards()
         {
             _localDataService.ClearDataContains(BaseFileName);
+        }
+
+        public async Task<byte[]> GetAppleWalletDetails(string contractId)
+        {
+            var response = await _httpClientService.GetAsync(AppleWalletUri.CreateUrl() + contractId);
+            return await response.Content.ReadAsByteArrayAsync();
+        }
+
+        public virtual async Task<string> GetGoogleWalletDetails(string contractId)
+        {
+            return await _httpClientService.GetAsync<string>(GoogleWalletUri.CreateUrl() + contractId);
         }
     }
 }

@@ -3,6 +3,6 @@ namespace Dradanor.Mobile.App.Core.Messages
     public enum RefinementGroupConstants
     {
         ClearAll = -1,
-        Filter = -2
+        Filters = -2
     }
 }

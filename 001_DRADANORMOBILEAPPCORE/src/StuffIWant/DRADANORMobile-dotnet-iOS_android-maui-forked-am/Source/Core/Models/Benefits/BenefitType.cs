@@ -6,6 +6,8 @@ namespace Dradanor.Mobile.App.Core.Models.Benefits
         Dental,
         Vision,
         Contraceptive,
-        Unknown
+        Unknown,
+        Default,
+        Health
     }
 }

@@ -6,6 +6,7 @@ namespace Dradanor.Mobile.App.Core.Models.Enums
     public enum ProviderType
     {
         Provider,
-        Facility
+        Facility,
+        Hospital
     }
 }

@@ -1,0 +1,6 @@
+namespace Dradanor.Mobile.App.Core.ApplicationObjects
+{
+    public static class CommandExtensions
+    {
+    }
+}

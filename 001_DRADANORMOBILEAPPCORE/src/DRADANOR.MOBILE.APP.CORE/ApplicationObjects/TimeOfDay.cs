@@ -1,0 +1,9 @@
+namespace Dradanor.Mobile.App.Core.ApplicationObjects
+{
+    public enum TimeOfDay
+    {
+        Morning,
+        Afternoon,
+        Evening
+    }
+}

@@ -1,0 +1,6 @@
+namespace Dradanor.Mobile.App.Core.Interfaces
+{
+    public interface IHomeService
+    {
+    }
+}

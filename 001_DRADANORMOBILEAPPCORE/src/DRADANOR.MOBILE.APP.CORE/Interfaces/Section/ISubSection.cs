@@ -1,0 +1,6 @@
+namespace Dradanor.Mobile.App.Core.Interfaces.Section
+{
+    public interface ISubSection
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Dradanor.Mobile.App.Core.Models.Helpers
+{
+    public class WebsiteModel
+    {
+        public string Title { get; set; }
+
+        public string Url { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Dradanor.Mobile.App.Core.Models.Providers
+{
+    public static class PlanModel
+    {
+        public const string FileName = ProviderNetworkModel.FileName;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Dradanor.Mobile.App.Core.Models.Providers
+{
+    public class SuggestQuery
+    {
+        public string Query { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Dradanor.Mobile.App.Core.Models.SymptomChecker
+{
+    public class SymptomCheckerImage
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace Dradanor.Mobile.App.Core
+{
+    public enum OsType
+    {
+        Other,
+        Droid,
+        IPad,
+        IPhone,
+        Android = Droid
+    }
+}

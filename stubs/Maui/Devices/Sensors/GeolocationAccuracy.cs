@@ -1,0 +1,8 @@
+// Stand-in for Maui's GeolocationAccuracy.
+namespace Microsoft.Maui.Devices.Sensors
+{
+    public enum GeolocationAccuracy
+    {
+        Medium
+    }
+}
