@@ -171,7 +171,7 @@ namespace Dradanor.Mobile.App.Droid
             {
                 AppVersion = Microsoft.Maui.ApplicationModel.VersionTracking.CurrentVersion,
                 OsType = "Android",
-                DeviceName = $"Manufacturer: {global::Android.OS.Build.Manufacturer}, Device: {global::Android.OS.Build.Device}, Cell Carrier: {carrier}",
+                DeviceName = $"Manufacturer: {(global::Android.OS.Build.Manufacturer)}, Device: {(global::Android.OS.Build.Device)}, Cell Carrier: {carrier}",
                 DeviceModel = global::Android.OS.Build.Model,
                 OsVersion = global::Android.OS.Build.VERSION.Release,
                 DeviceType = "Phone",

@@ -538,7 +538,8 @@ namespace Dradanor.Mobile.App.Core.ViewModels
             IdCard,
             InjuryorIllness,
             Forms,
-            MyBenefits, BenefitsSearch, Dependents, PreAuth, Prescriptions, BenefitsSummary, FindAProvider, PlanDocuments
+            MyBenefits, BenefitsSearch, Dependents, PreAuth, Prescriptions, BenefitsSummary, FindAProvider, PlanDocuments,
+            Provider = FindDoctor, IDCards = IdCard, CostsAndBalances = Costs, Account = User, NeedHelp = Help
         }
 
         public async Task ShowSection(Section item)

@@ -5,6 +5,8 @@ using Android.Widget;
 using Dradanor.Mobile.App.Core.ApplicationObjects.Logging;
 using Dradanor.Mobile.App.Core.Models.Benefits;
 using Java.Lang;
+using Object = Java.Lang.Object;
+using String = Java.Lang.String;
 
 namespace Dradanor.Mobile.App.Droid.Views.Benefits
 {

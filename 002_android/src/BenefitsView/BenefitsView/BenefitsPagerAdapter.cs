@@ -1,5 +1,6 @@
 using AndroidX.Fragment.App;
 using Java.Lang;
+using String = Java.Lang.String;
 
 namespace Dradanor.Mobile.App.Droid.Views.Benefits
 {

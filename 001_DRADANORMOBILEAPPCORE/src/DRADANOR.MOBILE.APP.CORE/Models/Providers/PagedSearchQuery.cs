@@ -10,7 +10,7 @@ namespace Dradanor.Mobile.App.Core.Models.Providers
 
         public string Query { get; set; }
 
-        public Location Location { get; set; }
+        public Enums.Location Location { get; set; }
 
         public Dictionary<string, string[]> Facets { get; set; }
 

@@ -1,6 +1,6 @@
 using Android.Util;
 using Dradanor.Mobile.App.Core.ApplicationObjects;
-using Dradanor.Mobile.App.Core.ViewModels.BaseViewModel;
+using static Dradanor.Mobile.App.Core.ViewModels.BaseViewModel;
 using Dradanor.Mobile.App.Droid.Views.Account;
 using Dradanor.Mobile.App.Droid.Views.Base;
 using Dradanor.Mobile.App.Droid.Views.Benefits;

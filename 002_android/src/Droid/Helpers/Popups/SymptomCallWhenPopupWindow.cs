@@ -3,7 +3,6 @@ using Android.App;
 using Android.Graphics;
 using Android.Views;
 using Android.Widget;
-using Dradanor.Mobile.App.Core.Resources.Analytics;
 using Dradanor.Mobile.App.Droid.Views.Base;
 using MvvmCross;
 using MvvmCross.Logging;

@@ -7,7 +7,6 @@ using Android.Text.Style;
 using Android.Views;
 using Android.Widget;
 using AndroidX.Core.Content;
-using Dradanor.Mobile.App.Core.Tasks;
 using Dradanor.Mobile.App.Droid.Views.Base;
 
 namespace Dradanor.Mobile.App.Droid.Helpers.Popups

@@ -1,5 +1,6 @@
 using Android.Widget;
 using Java.Lang;
+using Object = Java.Lang.Object;
 
 namespace Dradanor.Mobile.App.Droid.Helpers.ViewHolders
 {

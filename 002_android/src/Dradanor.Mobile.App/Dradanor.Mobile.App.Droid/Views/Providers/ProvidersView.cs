@@ -7,7 +7,6 @@ using Android.Text;
 using Android.Views;
 using Android.Widget;
 using Dradanor.Mobile.App.Core.Models.Providers;
-using Dradanor.Mobile.App.Core.Services.Maps;
 using Dradanor.Mobile.App.Core.Utils;
 using System;
 using System.Collections.Generic;
@@ -15,14 +14,12 @@ using System.Linq;
 using AlertDialog = Android.App.AlertDialog;
 using Color = Android.Graphics.Color;
 using MvvmCross;
-using Dradanor.Mobile.App.Core.Repositories;
 using AndroidX.RecyclerView.Widget;
 using Button = Android.Widget.Button;
 using MvvmCross.DroidX.RecyclerView;
 using Dradanor.Mobile.App.Core.ViewModels.Providers;
 using MvvmCross.Platforms.Android.Views;
 using View = Android.Views.View;
-using Dradanor.Mobile.App.Core.Constants;
 
 namespace Dradanor.Mobile.App.Droid.Views.Providers
 {

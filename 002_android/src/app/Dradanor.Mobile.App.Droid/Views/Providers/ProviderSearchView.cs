@@ -18,7 +18,6 @@ using Dradanor.Mobile.App.Core.Models.Helpers;
 using Dradanor.Mobile.App.Core.Models.Providers;
 using Dradanor.Mobile.App.Core.ViewModels.Providers;
 using Dradanor.Mobile.App.Droid.Helpers.Adapters;
-using Dradanor.Mobile.App.Droid.Helpers.EventManager;
 using Dradanor.Mobile.App.Droid.Helpers.Popups;
 using Android.Graphics;
 using Android.Text.Style;

@@ -6,12 +6,9 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using AndroidX.Core.App;
-using Dradanor.Mobile.App.Core.ViewModels.Base;
 using Dradanor.Mobile.App.Core.ViewModels.SecureInquiry;
 using Dradanor.Mobile.App.Droid.ApplicationObjects;
-using Dradanor.Mobile.App.Droid.Bindings;
 using Dradanor.Mobile.App.Droid.Views.Base;
-using Dradanor.Mobile.App.Droid.Views.Global;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using MvvmCross.WeakSubscription;
 

@@ -1,6 +1,6 @@
 using Dradanor.Mobile.App.Core.Models.Enums;
 
-namespace Dradanor.Mobile.App.Core.Models.Providers
+namespace Dradanor.Mobile.App.Core.Models.Providers.Enums
 {
     public class Location
     {

@@ -1,0 +1,4 @@
+namespace Dradanor.Mobile.App.Droid.Helpers
+{
+    public delegate void FinishEvent();
+}

@@ -1,0 +1,16 @@
+// Stand-in for Android.Content.PM.PackageManager: the only package installed is the app itself.
+namespace Android.Content.PM
+{
+    public abstract class PackageManager : Java.Lang.Object
+    {
+        public abstract PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags);
+
+        public class NameNotFoundException : Exception
+        {
+            public NameNotFoundException(string name)
+                : base(name)
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for Android.Locations.Accuracy.
+namespace Android.Locations
+{
+    public enum Accuracy
+    {
+        Fine = 1,
+        Coarse = 2
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for Android.Text.SpanTypes.
+namespace Android.Text
+{
+    [Flags]
+    public enum SpanTypes
+    {
+        ExclusiveExclusive = 33
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for Android.Views.GravityFlags.
+namespace Android.Views
+{
+    [Flags]
+    public enum GravityFlags
+    {
+        Center = 17
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for Android.Views.IWindowManager.
+namespace Android.Views
+{
+    public interface IWindowManager
+    {
+        Display DefaultDisplay { get; }
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for Android.Widget.IListAdapter.
+namespace Android.Widget
+{
+    public interface IListAdapter : IAdapter
+    {
+    }
+}

@@ -1,0 +1,46 @@
+using Android.App;
+using Android.Runtime;
+using AndroidHost;
+using Dradanor.Mobile.App.Droid;
+using Dradanor.Server;
+using Microsoft.AspNetCore.Builder;
+using MvvmCross.Platforms.Android.Core;
+
+namespace Dradanor.Mobile.App.Tests
+{
+    public sealed class ServerFixture : IAsyncLifetime
+    {
+        private WebApplication _server;
+
+        public async Task InitializeAsync()
+        {
+            _server = await DradanorServer.StartAsync();
+            Environment.SetEnvironmentVariable("DRADANOR_SERVER", DradanorServer.RootAddress(_server));
+        }
+
+        public async Task DisposeAsync()
+        {
+            await _server.StopAsync();
+        }
+    }
+
+    [CollectionDefinition(Name)]
+    public class AppCollection : ICollectionFixture<ServerFixture>
+    {
+        public const string Name = "App on the server stand-in";
+    }
+
+    public static class AppHost
+    {
+        public static void Launch()
+        {
+            Device.Reset();
+            MvxAndroidSetup.Reset();
+            Device.DataDirectory = Directory.CreateTempSubdirectory("dradanor-device").FullName;
+
+            var app = typeof(Setup).Assembly;
+            Device.Start((Application)Activator.CreateInstance(Device.FindApplication(app), IntPtr.Zero, JniHandleOwnership.DoNotTransfer));
+            Device.StartActivity(Device.FindLauncherActivity(app));
+        }
+    }
+}
