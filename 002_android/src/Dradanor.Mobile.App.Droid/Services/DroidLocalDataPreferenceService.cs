@@ -67,13 +67,13 @@ namespace Dradanor.Mobile.App.Droid.Services
 
         public T GetData<T>(string fileName, bool ignoreTime = false) where T : BaseModel
         {
-            var data = Read<T>(DataFilePath(fileName), ignoreTime ? (TimeSpan?)null : TimeSpan.FromHours(DataCacheTimeoutHours));
+            var data = Read<T>(DataFilePath(fileName), CacheTimeout(ignoreTime));
             return data != null && data.IsValid() ? data : null;
         }
 
         public T GetCollectionData<T>(string fileName, bool ignoreTime = false)
         {
-            return Read<T>(DataFilePath(fileName), ignoreTime ? (TimeSpan?)null : TimeSpan.FromHours(DataCacheTimeoutHours));
+            return Read<T>(DataFilePath(fileName), CacheTimeout(ignoreTime));
         }
 
         public bool WriteData(string fileName, BaseModel data)
@@ -138,6 +138,11 @@ namespace Dradanor.Mobile.App.Droid.Services
             }
 
             editor.Apply();
+        }
+
+        private static TimeSpan? CacheTimeout(bool ignoreTime)
+        {
+            return ignoreTime ? null : TimeSpan.FromHours(DataCacheTimeoutHours);
         }
 
         private static string DataFilePath(string fileName)

@@ -52,6 +52,18 @@ namespace MvvmCross.Platforms.Android.Binding.Views
 
         public virtual int ItemTemplateId { get; set; }
 
+        // A list's new adapter takes over the items and template of the one it replaces, unless it has its own.
+        internal static void TakeOver(IMvxAdapter replacement, IMvxAdapter replaced)
+        {
+            if (replaced == null || replacement == null)
+            {
+                return;
+            }
+
+            replacement.ItemsSource ??= replaced.ItemsSource;
+            replacement.ItemTemplateId = replacement.ItemTemplateId == 0 ? replaced.ItemTemplateId : replacement.ItemTemplateId;
+        }
+
         public override int Count => _itemsSource?.Count() ?? 0;
 
         public virtual object GetRawItem(int position)

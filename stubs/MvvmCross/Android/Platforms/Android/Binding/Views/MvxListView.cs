@@ -25,13 +25,7 @@ namespace MvvmCross.Platforms.Android.Binding.Views
             get => base.Adapter as IMvxAdapter;
             set
             {
-                var old = Adapter;
-                if (old != null && value != null)
-                {
-                    value.ItemsSource ??= old.ItemsSource;
-                    value.ItemTemplateId = value.ItemTemplateId == 0 ? old.ItemTemplateId : value.ItemTemplateId;
-                }
-
+                MvxAdapter.TakeOver(value, Adapter);
                 base.Adapter = value;
             }
         }
