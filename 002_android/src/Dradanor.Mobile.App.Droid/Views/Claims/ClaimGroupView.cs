@@ -253,7 +253,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Claims
                     {
                         if (((View)sender).Tag is MvxJavaContainer<int> container)
                         {
-                            ((ClaimGroupView)_context).OnListItemSelected(GetClaimItem(container.Object));
+                            ((ClaimGroupView)_context).OnSaveItemSelected(GetClaimItem(container.Object));
                         }
                     };
                 }

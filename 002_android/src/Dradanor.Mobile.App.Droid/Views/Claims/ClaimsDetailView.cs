@@ -41,6 +41,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Claims
             base.OnCreate(bundle);
             SetTheme(Resource.Style.Base_Theme_DRADANOR);
             SetContentView(Resource.Layout.view_claimsdetail);
+            FindViewById<Button>(Resource.Id.claimdetail_save_button).Click += SaveClaimButtonOnClick;
 
             SupportActionBar.SetDisplayHomeAsUpEnabled(true);
             SupportActionBar.SetHomeButtonEnabled(true);
@@ -177,6 +178,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Claims
         public void UpdateClaimButton()
         {
             var claim = ViewModel.Claim;
+            FindViewById<Button>(Resource.Id.claimdetail_save_button).Text = claim.SavedClaimText;
         }
 
         public override bool OnOptionsItemSelected(IMenuItem item)

@@ -532,6 +532,7 @@ public class ClaimsViewModel : ProtectedViewModel
             if (claims is not null)
             {
                 Claims = claims;
+                UpdateClaimsWithSavedClaims();
                 CurrentInView = new Range((SearchParameters.PageNumber - 1) * _itemsPerPage,
                     (SearchParameters.PageNumber) * _itemsPerPage);
 

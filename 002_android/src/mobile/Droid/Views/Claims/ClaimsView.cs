@@ -171,6 +171,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Claims {
         }
         
         public override void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater) {
+            inflater.Inflate(Resource.Menu.claims_menu, menu);
             base.OnCreateOptionsMenu(menu, inflater);
         }
        
@@ -235,6 +236,10 @@ namespace Dradanor.Mobile.App.Droid.Views.Claims {
             switch (e.PropertyName) {
                 case "SavedClaims":
                     _adapter.NotifyDataSetChanged();
+                    break;
+
+                case "ClaimsInView":
+                    _tvEmptyMsg.Visibility = ViewModel.ClaimsInView?.Count > 0 ? ViewStates.Gone : ViewStates.Visible;
                     break;
 
                 case "SortExpression":
@@ -398,7 +403,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Claims {
 				var button = view.FindViewById<Button>(Resource.Id.item_favorite_button);
 				button.Click += (sender, args) => {
 					var tag = ((View) sender).Tag as MvxJavaContainer<int>;
-					if (tag != null) _parent.OnListItemSelected(GetClaimItem(tag.Object));
+					if (tag != null) _parent.OnSaveItemSelected(GetClaimItem(tag.Object));
 
 				};
 			}
