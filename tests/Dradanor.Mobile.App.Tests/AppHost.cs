@@ -32,7 +32,7 @@ namespace Dradanor.Mobile.App.Tests
 
     public static class AppHost
     {
-        public static void Launch()
+        public static void Launch(bool termsAccepted = true)
         {
             Device.Reset();
             MvxAndroidSetup.Reset();
@@ -40,6 +40,7 @@ namespace Dradanor.Mobile.App.Tests
 
             var app = typeof(Setup).Assembly;
             Device.Start((Application)Activator.CreateInstance(Device.FindApplication(app), IntPtr.Zero, JniHandleOwnership.DoNotTransfer));
+            Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(Application.Context).Edit().PutBoolean("TermsAndConditions", termsAccepted).Apply();
             Device.StartActivity(Device.FindLauncherActivity(app));
         }
     }

@@ -703,7 +703,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels
                 return;
             }
 
-            if (type == ServiceAvailability.ServiceType.Claims || type == ServiceAvailability.ServiceType.IdCard || type == ServiceAvailability.ServiceType.Unknown || type == ServiceAvailability.ServiceType.CostsBalances)
+            if (type == ServiceAvailability.ServiceType.Claims || type == ServiceAvailability.ServiceType.IdCard || type == ServiceAvailability.ServiceType.Unknown || type == ServiceAvailability.ServiceType.CostsBalances || type == ServiceAvailability.ServiceType.Benefits)
             {
                 await ShowLoginViewModel();
             }

@@ -51,7 +51,10 @@ namespace Android.Widget
 
         internal ColorStateList HintTextColors { get; private set; }
 
-        internal override string ScreenText => _text.Length == 0 ? null : AndroidHost.ScreenText.Quote(_text);
+        internal override string ScreenText => _text.Length == 0 ? null : AndroidHost.ScreenText.Quote(_text) + (Greyed ? " (greyed)" : string.Empty);
+
+        // Text drawn in a grey (equal red, green and blue, neither black nor white) shows as greyed.
+        private bool Greyed => (TextColor & 0xFF) is > 0 and < 0xFF && (TextColor & 0xFFFFFF) == (TextColor & 0xFF) * 0x010101;
 
         public void SetText(int resid) => Text = Context.Resources.GetString(resid);
 

@@ -10,6 +10,7 @@ using Dradanor.Mobile.App.Droid.Helpers;
 using Dradanor.Mobile.App.Droid.Helpers.Factories;
 using Dradanor.Mobile.App.Droid.Interfaces;
 using Dradanor.Mobile.App.Droid.Views.Base;
+using Dradanor.Mobile.App.Droid.Views.Home;
 using MvvmCross;
 using MvvmCross.Platforms.Android.Binding.Views;
 using MvvmCross.ViewModels;
@@ -38,6 +39,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Main
 
             await ViewModel.GetServiceAvailabilityModel();
             _menuAdapter.UpdateButtonsForServiceAvailability(ViewModel.ServiceAvailabilityModel);
+            (SupportFragmentManager.FindFragmentById(Resource.Id.content_frame) as HomeView)?.UpdateServiceDownMessage();
         }
 
         protected override void OnResume()

@@ -31,6 +31,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Base
         private MvxSubscriptionToken _alertToken;
         private MvxSubscriptionToken _dataLoadedToken;
         private MvxSubscriptionToken _certPinningToken;
+        private MvxSubscriptionToken _serviceUnavailableToken;
         protected BaseViewModel ViewModelBase => ViewModel as BaseViewModel;
         protected string ScreenName;
         protected bool IsAppWentToBackground;
@@ -69,6 +70,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Base
             _dataLoadedToken ??= messenger.SubscribeOnMainThread<DataLoadedMessage>(HandleDataLoaded);
             _alertToken ??= messenger.SubscribeOnMainThread<AlertMessage>(HandleAlertMessage);
             _certPinningToken ??= messenger.SubscribeOnMainThread<CertificatePinningMessage>(HandleCertificatePinningMessage);
+            _serviceUnavailableToken ??= messenger.SubscribeOnMainThread<ServiceUnavailableMessage>(HandleServiceUnavailableMessage);
         }
 
         private void HandleCertificatePinningMessage(CertificatePinningMessage obj)
@@ -88,6 +90,15 @@ namespace Dradanor.Mobile.App.Droid.Views.Base
             _dataLoadedToken = _dataLoadedToken?.Unsubscribe<DataLoadedMessage>();
             _alertToken = _alertToken?.Unsubscribe<AlertMessage>();
             _certPinningToken = _certPinningToken?.Unsubscribe<CertificatePinningMessage>();
+            _serviceUnavailableToken = _serviceUnavailableToken?.Unsubscribe<ServiceUnavailableMessage>();
+        }
+
+        private void HandleServiceUnavailableMessage(ServiceUnavailableMessage obj)
+        {
+            if (IsVisible)
+            {
+                OpenAlert(obj.Title, obj.Message);
+            }
         }
 
         protected virtual void HandleNavigateHome(NavigateHomeMessage obj)
