@@ -157,7 +157,7 @@ public static class Content
             HelpModels = context.Data().Help.OrderBy(s => s.Id, StringComparer.Ordinal).Select(s => new
             {
                 s.Id,
-                SubsectionList = s.SubsectionList.OrderBy(x => x.Id, StringComparer.Ordinal).Select(x => new { x.Id, x.Text })
+                SubsectionList = s.SubsectionList.OrderBy(x => x.Id, StringComparer.Ordinal).Select(x => new { x.Id, Text = Regex.Replace(x.Text, @"(?<!\S)site/", Api.Root(context.Request) + "site/") })
             })
         });
 

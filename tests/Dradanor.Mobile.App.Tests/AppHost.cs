@@ -32,11 +32,11 @@ namespace Dradanor.Mobile.App.Tests
 
     public static class AppHost
     {
-        public static void Launch()
+        public static void Launch(string dataDirectory = null)
         {
             Device.Reset();
             MvxAndroidSetup.Reset();
-            Device.DataDirectory = Directory.CreateTempSubdirectory("dradanor-device").FullName;
+            Device.DataDirectory = dataDirectory ?? Directory.CreateTempSubdirectory("dradanor-device").FullName;
 
             var app = typeof(Setup).Assembly;
             Device.Start((Application)Activator.CreateInstance(Device.FindApplication(app), IntPtr.Zero, JniHandleOwnership.DoNotTransfer));

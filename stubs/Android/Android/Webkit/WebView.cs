@@ -1,4 +1,4 @@
-// Stand-in for Android.Webkit.WebView: keeps the page it is given; the screen text shows the page's text.
+// Stand-in for Android.Webkit.WebView: keeps the page or the address it is given; the screen text shows the page's text or the address.
 using System.Net;
 using System.Text.RegularExpressions;
 using Android.Content;
@@ -23,13 +23,15 @@ namespace Android.Webkit
 
         internal string Data { get; private set; }
 
+        internal string Url { get; private set; }
+
         internal override string ScreenText
         {
             get
             {
                 if (string.IsNullOrEmpty(Data))
                 {
-                    return null;
+                    return Url == null ? null : AndroidHost.ScreenText.Quote(Url);
                 }
 
                 var text = Regex.Replace(Regex.Replace(Data, "<(script|style)[^>]*>.*?</\\1>", " ", RegexOptions.Singleline | RegexOptions.IgnoreCase), "<[^>]+>", " ");
@@ -39,6 +41,12 @@ namespace Android.Webkit
         }
 
         public void LoadData(string data, string mimeType, string encoding) => Data = data;
+
+        public void LoadUrl(string url)
+        {
+            Data = null;
+            Url = url;
+        }
 
         public void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl) => Data = data;
 

@@ -33,15 +33,23 @@ namespace Android.Widget
 
                 _checked = value;
                 CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value));
+                OnCheckedChanged();
             }
         }
 
         internal override string ScreenText => (_checked ? "[x]" : "[ ]") + (Text.Length == 0 ? string.Empty : " " + AndroidHost.ScreenText.Quote(Text));
 
+        public virtual void Toggle() => Checked = !Checked;
+
         public override bool PerformClick()
         {
-            Checked = !Checked;
+            Toggle();
             return base.PerformClick();
+        }
+
+        // After the app's listeners, as Android tells a radio group last.
+        internal virtual void OnCheckedChanged()
+        {
         }
 
         public class CheckedChangeEventArgs : EventArgs

@@ -11,7 +11,9 @@ namespace Dradanor.Mobile.App.Droid.Views.Forms
         {
             base.OnCreateView(inflater, container, savedInstanceState);
             SetupDefaultBindings(inflater);
-            return this.BindingInflate(Resource.Layout.fragment_forms, null);
+            var view = this.BindingInflate(Resource.Layout.fragment_forms, null);
+            view.FindViewById(Resource.Id.forms_injury_or_illness).Click += async (sender, args) => await ViewModel.DoInjuryorIllnessCommand();
+            return view;
         }
     }
 }

@@ -1,5 +1,6 @@
 using Android.App;
 using Android.OS;
+using Android.Widget;
 using Dradanor.Mobile.App.Core.ViewModels.Help;
 using Dradanor.Mobile.App.Droid.Views.Base;
 
@@ -14,6 +15,11 @@ namespace Dradanor.Mobile.App.Droid.Views.Help
             base.OnCreate(bundle);
             SetContentView(Resource.Layout.view_faq);
             SupportActionBar.SetDisplayHomeAsUpEnabled(true);
+            FindViewById<ListView>(Resource.Id.faq_sections).ItemClick += (sender, args) =>
+            {
+                var section = ViewModel.HelpSections[args.Position];
+                ViewModel.ShowFaqText(section.Heading, section.Text);
+            };
 
             await ViewModel.Update();
         }

@@ -13,7 +13,14 @@ public  class SecureInquiryService : BaseService, ISecureInquiryService
     public async Task SubmitSecureInquiry(SecureInquiryRequestModel requestModel, Action<SecureInquiryModel> successAction, Action<Exception> errorAction)
     {
         string uri = AppConfig.BusinessServiceUriBase + SecureInquiryModel.GetUri;
-           await _httpClientService.PostAsync<SecureInquiryModel>(uri, requestModel);
+        try
+        {
+            successAction(await _httpClientService.PostAsync<SecureInquiryModel>(uri, requestModel));
+        }
+        catch (Exception e)
+        {
+            errorAction(e);
+        }
     }
     private static readonly List<StateModel> _stateModels = new()
     {

@@ -102,6 +102,7 @@ public class AppSettingsViewModel : BaseViewModel, ICallbackViewModel
 
         UpdateAppSettingsTimeout(timeOut);
 
+        RaisePropertyChanged(() => IntervalZero);
         RaisePropertyChanged(() => IntervalFive);
         RaisePropertyChanged(() => IntervalTen);
         RaisePropertyChanged(() => IntervalTwenty);
@@ -206,7 +207,10 @@ public class AppSettingsViewModel : BaseViewModel, ICallbackViewModel
         set
         {
             _intervalZero = value;
-            UpdateIntervals(IdleTimeOut.Instant);
+            if (value)
+            {
+                UpdateIntervals(IdleTimeOut.Instant);
+            }
         }
     }
 
@@ -216,7 +220,10 @@ public class AppSettingsViewModel : BaseViewModel, ICallbackViewModel
         set
         {
             _intervalFive = value;
-            UpdateIntervals(IdleTimeOut.Five);
+            if (value)
+            {
+                UpdateIntervals(IdleTimeOut.Five);
+            }
         }
     }
 
@@ -226,7 +233,10 @@ public class AppSettingsViewModel : BaseViewModel, ICallbackViewModel
         set
         {
             _intervalTen = value;
-            UpdateIntervals(IdleTimeOut.Ten);
+            if (value)
+            {
+                UpdateIntervals(IdleTimeOut.Ten);
+            }
         }
     }
 
@@ -236,7 +246,10 @@ public class AppSettingsViewModel : BaseViewModel, ICallbackViewModel
         set
         {
             _intervalTwenty = value;
-            UpdateIntervals(IdleTimeOut.Twenty);
+            if (value)
+            {
+                UpdateIntervals(IdleTimeOut.Twenty);
+            }
         }
     }
 
