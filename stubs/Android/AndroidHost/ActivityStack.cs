@@ -173,12 +173,14 @@ namespace AndroidHost
             }
 
             var wasTop = old == Top;
+            var state = new Android.OS.Bundle();
+            old.SaveState(state);
             TearDown(old);
             var activity = Create(old.GetType());
             activity.Intent = old.Intent;
             activity.NoHistory = old.NoHistory;
             Stack[index] = activity;
-            activity.PerformCreate();
+            activity.PerformCreate(state);
             if (wasTop)
             {
                 activity.PerformStart();

@@ -143,9 +143,14 @@ namespace Android.App
         {
         }
 
-        internal void PerformCreate()
+        protected virtual void OnSaveInstanceState(Bundle outState)
         {
-            OnCreate(null);
+        }
+
+        internal void PerformCreate(Bundle savedInstanceState = null)
+        {
+            RestoreState(savedInstanceState);
+            OnCreate(savedInstanceState);
             LifeState = Created;
             DispatchFragmentState(AndroidX.Fragment.App.Fragment.ViewCreated);
         }
@@ -195,6 +200,12 @@ namespace Android.App
         }
 
         internal virtual void DispatchFragmentState(int state)
+        {
+        }
+
+        internal virtual void SaveState(Bundle outState) => OnSaveInstanceState(outState);
+
+        internal virtual void RestoreState(Bundle savedInstanceState)
         {
         }
 

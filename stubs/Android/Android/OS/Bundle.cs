@@ -13,6 +13,10 @@ namespace Android.OS
 
         public string[] GetStringArray(string key) => _values.TryGetValue(key, out var value) ? value as string[] : null;
 
+        internal void Put(string key, object value) => _values[key] = value;
+
+        internal object Get(string key) => _values.TryGetValue(key, out var value) ? value : null;
+
         public bool ContainsKey(string key) => _values.ContainsKey(key);
 
         public ICollection<string> KeySet() => _values.Keys;

@@ -1,4 +1,4 @@
-// Stand-in for Android.Content.PM.PackageManager: the only package installed is the app itself.
+// Stand-in for Android.Content.PM.PackageManager: which packages are installed (see DevicePackageManager).
 namespace Android.Content.PM
 {
     public abstract class PackageManager : Java.Lang.Object

@@ -61,6 +61,8 @@ namespace AndroidX.Fragment.App
 
         internal bool FromLayout { get; set; }
 
+        internal bool Retaining { get; set; }
+
         internal Android.Views.ViewGroup Container { get; set; }
 
         internal IEnumerable<Fragment> MenuFragments =>
@@ -166,7 +168,12 @@ namespace AndroidX.Fragment.App
             {
                 case Initializing:
                     OnAttach(Activity);
-                    OnCreate(null);
+                    if (!Retaining)
+                    {
+                        OnCreate(null);
+                    }
+
+                    Retaining = false;
                     State = Created;
                     break;
                 case Created:
@@ -227,7 +234,11 @@ namespace AndroidX.Fragment.App
                     State = Created;
                     break;
                 case Created:
-                    OnDestroy();
+                    if (!Retaining)
+                    {
+                        OnDestroy();
+                    }
+
                     OnDetach();
                     State = Initializing;
                     break;

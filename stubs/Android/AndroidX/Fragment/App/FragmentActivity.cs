@@ -1,11 +1,15 @@
-// Stand-in for AndroidX.Fragment.App.FragmentActivity: an activity hosting fragments; back pops their back stack first.
+// Stand-in for AndroidX.Fragment.App.FragmentActivity: an activity hosting fragments; back pops their back stack first; a recreated
+// activity gets the fragments of the one it replaces.
 using Android.App;
+using Android.OS;
 using Android.Runtime;
 
 namespace AndroidX.Fragment.App
 {
     public class FragmentActivity : Activity
     {
+        private const string FragmentsKey = "android:support:fragments";
+
         private FragmentManager _fragmentManager;
 
         public FragmentActivity()
@@ -33,5 +37,19 @@ namespace AndroidX.Fragment.App
         }
 
         internal override void DispatchFragmentState(int state) => SupportFragmentManager.SetHostState(state);
+
+        internal override void SaveState(Bundle outState)
+        {
+            base.SaveState(outState);
+            outState.Put(FragmentsKey, SupportFragmentManager.Save());
+        }
+
+        internal override void RestoreState(Bundle savedInstanceState)
+        {
+            if (savedInstanceState?.Get(FragmentsKey) is List<Fragment> fragments)
+            {
+                SupportFragmentManager.Restore(fragments);
+            }
+        }
     }
 }

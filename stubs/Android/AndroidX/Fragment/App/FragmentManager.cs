@@ -142,6 +142,26 @@ namespace AndroidX.Fragment.App
             return view;
         }
 
+        // The fragments kept across a recreate of the activity; retained ones will not be destroyed.
+        internal List<Fragment> Save()
+        {
+            foreach (var fragment in _added.Where(f => f.RetainInstance))
+            {
+                fragment.Retaining = true;
+            }
+
+            return _added.Where(f => !f.FromLayout).ToList();
+        }
+
+        // As Android does after a recreate: the retained fragments come back as they are, the others as new instances of their type.
+        internal void Restore(List<Fragment> fragments)
+        {
+            foreach (var fragment in fragments)
+            {
+                Attach(fragment.RetainInstance ? fragment : (Fragment)Activator.CreateInstance(fragment.GetType()), fragment.Id, fragment.Tag);
+            }
+        }
+
         internal View AddPage(Fragment fragment, Android.Views.ViewGroup pager)
         {
             if (!_added.Contains(fragment))

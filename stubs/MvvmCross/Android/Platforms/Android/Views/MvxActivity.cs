@@ -1,4 +1,5 @@
-// Stand-in for MvvmCross's activity: gets its view model when created (the navigated one, else a new one), binds its layout to it and tells it of the lifecycle (MvvmCross is not served here).
+// Stand-in for MvvmCross's activity: gets its view model when created (the one it had before a recreate, else the navigated one, else a new
+// one), binds its layout to it and tells it of the lifecycle (MvvmCross is not served here).
 using Android.OS;
 using Android.Views;
 using AndroidX.AppCompat.App;
@@ -10,6 +11,9 @@ namespace MvvmCross.Platforms.Android.Views
 {
     public abstract class MvxActivity : AppCompatActivity, IMvxAndroidView, IMvxBindingContextOwner
     {
+        private const string CachedViewModelKey = "MvxViewModelCache";
+        private static readonly Dictionary<string, IMvxViewModel> Cached = new Dictionary<string, IMvxViewModel>();
+
         private IMvxViewModel _viewModel;
 
         protected MvxActivity()
@@ -43,9 +47,22 @@ namespace MvvmCross.Platforms.Android.Views
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            if (savedInstanceState?.GetString(CachedViewModelKey) is string key && Cached.Remove(key, out var cached))
+            {
+                ViewModel ??= cached;
+            }
+
             ViewModel ??= Mvx.IoCProvider.Resolve<IMvxAndroidViewsContainer>().Load(Intent, GetType());
             MvxActivityTracker.Created(this);
             ViewModel?.ViewCreated();
+        }
+
+        protected override void OnSaveInstanceState(Bundle outState)
+        {
+            base.OnSaveInstanceState(outState);
+            var key = Guid.NewGuid().ToString("N");
+            Cached[key] = ViewModel;
+            outState.PutString(CachedViewModelKey, key);
         }
 
         protected override void OnStart()

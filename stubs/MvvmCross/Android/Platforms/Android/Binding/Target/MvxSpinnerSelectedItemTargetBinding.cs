@@ -1,4 +1,5 @@
-// Stand-in for MvvmCross's "SelectedItem" target binding of spinners, both ways (MvvmCross is not served here).
+// Stand-in for MvvmCross's "SelectedItem" target binding of spinners, both ways: the source sets the selection, and only a selection
+// other than the source's item (the user's pick) goes back to the source (MvvmCross is not served here).
 using Android.Widget;
 using MvvmCross.Binding.Bindings.Target;
 using MvvmCross.Platforms.Android.Binding.Views;
@@ -7,6 +8,8 @@ namespace MvvmCross.Platforms.Android.Binding.Target
 {
     internal sealed class MvxSpinnerSelectedItemTargetBinding : MvxTargetBinding<MvxSpinner, object>
     {
+        private object _currentValue;
+
         public MvxSpinnerSelectedItemTargetBinding(MvxSpinner target)
             : base(target)
         {
@@ -15,6 +18,7 @@ namespace MvvmCross.Platforms.Android.Binding.Target
 
         protected override void SetValueImpl(MvxSpinner target, object value)
         {
+            _currentValue = value;
             target.SelectedItem = value;
         }
 
@@ -25,7 +29,14 @@ namespace MvvmCross.Platforms.Android.Binding.Target
 
         private void OnItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
         {
-            FireValueChanged(Target.Adapter.GetRawItem(e.Position));
+            var item = Target.Adapter.GetRawItem(e.Position);
+            if (Equals(item, _currentValue) || !Target.IsUserSelection(e.Position))
+            {
+                return;
+            }
+
+            _currentValue = item;
+            FireValueChanged(item);
         }
     }
 }

@@ -1,4 +1,5 @@
-// Stand-in for MvvmCross's bindable spinner: an MvxAdapter with the MvxItemTemplate layout, and the selected item of ItemsSource (MvvmCross is not served here).
+// Stand-in for MvvmCross's bindable spinner: an MvxAdapter with the MvxItemTemplate layout, and the selected item of ItemsSource;
+// it tells a selection made through SetSelection (the user's) from one it took itself or was given (MvvmCross is not served here).
 using System.Collections;
 using Android.Content;
 using Android.Util;
@@ -8,6 +9,8 @@ namespace MvvmCross.Platforms.Android.Binding.Views
 {
     public class MvxSpinner : Spinner
     {
+        private int _picked = -1;
+
         public MvxSpinner(Context context, IAttributeSet attrs)
             : this(context, attrs, new MvxAdapter(context))
         {
@@ -33,7 +36,11 @@ namespace MvvmCross.Platforms.Android.Binding.Views
         public IEnumerable ItemsSource
         {
             get => Adapter.ItemsSource;
-            set => Adapter.ItemsSource = value;
+            set
+            {
+                _picked = -1;
+                Adapter.ItemsSource = value;
+            }
         }
 
         public object SelectedItem
@@ -41,12 +48,21 @@ namespace MvvmCross.Platforms.Android.Binding.Views
             get => SelectedItemPosition >= 0 && SelectedItemPosition < Count ? Adapter.GetRawItem(SelectedItemPosition) : null;
             set
             {
+                _picked = -1;
                 var position = Adapter.GetPosition(value);
                 if (position >= 0)
                 {
-                    SetSelection(position);
+                    base.SetSelection(position);
                 }
             }
         }
+
+        public override void SetSelection(int position)
+        {
+            base.SetSelection(position);
+            _picked = position;
+        }
+
+        internal bool IsUserSelection(int position) => position == _picked;
     }
 }
