@@ -6,7 +6,6 @@ public static class Benefits
     private static readonly Dictionary<string, string> BenefitTypes = new(StringComparer.OrdinalIgnoreCase)
     {
         ["Medical"] = "Medical",
-        ["Health"] = "Medical",
         ["Dental"] = "Dental",
         ["Vision"] = "Vision",
         ["Contraceptive"] = "Contraceptive"
@@ -17,8 +16,7 @@ public static class Benefits
         [0] = "Medical",
         [1] = "Dental",
         [2] = "Vision",
-        [3] = "Contraceptive",
-        [6] = "Medical"
+        [3] = "Contraceptive"
     };
 
     public static void Map(WebApplication app)
@@ -87,7 +85,7 @@ public static class Benefits
             return Api.BadRequest("ProductPrefix and SummaryType are required.");
 
         if (!BenefitTypeNumbers.TryGetValue(request.CurrentBenefitType, out var type))
-            return Api.BadRequest($"CurrentBenefitType {request.CurrentBenefitType} is not Medical (0), Dental (1), Vision (2), Contraceptive (3) or Health (6).");
+            return Api.BadRequest($"CurrentBenefitType {request.CurrentBenefitType} is not Medical (0), Dental (1), Vision (2) or Contraceptive (3).");
 
         var data = context.Data();
         if (data.ContractsOf(context.Member().CimKey).All(c => c.Prefix != request.ProductPrefix))

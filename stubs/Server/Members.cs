@@ -118,6 +118,7 @@ public static class Members
                 ContractMembers = data.VisibleMembers(c, cimKey).Select(m => new
                 {
                     m.MemberCode,
+                    Name = data.MemberName(m.CimKey),
                     IsLoggedInMember = m.CimKey == cimKey
                 })
             }),

@@ -47,6 +47,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Benefits
             {
                 _loadingLayout.Visibility = ViewStates.Gone;
             }
+            if (_benefits != null) SetBenefits(_benefits);
             return view;
         }
 
@@ -154,7 +155,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Benefits
                     case BenefitType.Dental:
 
                         return "DENTAL";
-                    case BenefitType.Health:
+                    case BenefitType.Medical:
 
                         return "MEDICAL";
                     case BenefitType.Vision:

@@ -42,8 +42,8 @@ namespace Dradanor.Mobile.App.Droid.Views.Benefits
             var fragmentList = new List<Fragment>();
             if (BenefitsViewModel.HasHealthBenefits)
             {
-                fragmentList.Add(CreateBenefitsFragment(BenefitType.Health));
-                _currentBenefitType = BenefitType.Health;
+                fragmentList.Add(CreateBenefitsFragment(BenefitType.Medical));
+                _currentBenefitType = BenefitType.Medical;
             }
             if (BenefitsViewModel.HasDentalBenefits)
             {
@@ -84,6 +84,8 @@ namespace Dradanor.Mobile.App.Droid.Views.Benefits
                 _benefitsPager.OffscreenPageLimit = 2;
                 _benefitsPager.Adapter = _pagerAdapter;
                 _benefitsPager.AddOnPageChangeListener(this);
+                _inquiryButton = _view.FindViewById<Button>(Resource.Id.secure_inquiry_button);
+                _inquiryButton.Click += AnalyticsButtonHandler;
             }
             else
             {

@@ -4,6 +4,8 @@ namespace Dradanor.Mobile.App.Core.Models.IdCard
     {
         public string MemberCode { get; set; }
 
+        public string Name { get; set; }
+
         public bool IsLoggedInMember { get; set; }
 
         public byte[] FrontImage { get; set; }

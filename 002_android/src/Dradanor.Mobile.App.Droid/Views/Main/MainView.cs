@@ -12,6 +12,7 @@ using Dradanor.Mobile.App.Droid.Interfaces;
 using Dradanor.Mobile.App.Droid.Views.Base;
 using MvvmCross;
 using MvvmCross.Platforms.Android.Binding.Views;
+using MvvmCross.Plugin.Messenger;
 using MvvmCross.ViewModels;
 
 namespace Dradanor.Mobile.App.Droid.Views.Main
@@ -21,6 +22,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Main
     {
         private DrawerLayout _drawer;
         private MenuAdapter _menuAdapter;
+        private MvxSubscriptionToken _memberSummaryToken;
 
         protected override async void OnCreate(Bundle bundle)
         {
@@ -33,8 +35,12 @@ namespace Dradanor.Mobile.App.Droid.Views.Main
             _menuAdapter = new MenuAdapter(this, (IMvxAndroidBindingContext)BindingContext);
             menuList.Adapter = _menuAdapter;
             menuList.ItemClick += (sender, args) => _drawer.CloseDrawers();
+            _memberSummaryToken = Mvx.IoCProvider.Resolve<IMvxMessenger>().SubscribeOnMainThread<MemberSummaryUpdatedMessage>(HandleMemberSummaryUpdated);
 
-            ShowSection(BaseViewModel.Section.Home, null);
+            if (bundle == null)
+            {
+                ShowSection(BaseViewModel.Section.Home, null);
+            }
 
             await ViewModel.GetServiceAvailabilityModel();
             _menuAdapter.UpdateButtonsForServiceAvailability(ViewModel.ServiceAvailabilityModel);
@@ -71,6 +77,12 @@ namespace Dradanor.Mobile.App.Droid.Views.Main
         {
             base.HandleLogin(obj);
             ViewModel.RebuildMenu(obj.LoggedIn);
+            _menuAdapter?.NotifyDataSetChanged();
+        }
+
+        private void HandleMemberSummaryUpdated(MemberSummaryUpdatedMessage obj)
+        {
+            ViewModel.RebuildMenu(ViewModel.AppSession.LoggedIn);
             _menuAdapter?.NotifyDataSetChanged();
         }
 

@@ -9,6 +9,12 @@ namespace Dradanor.Mobile.App.Droid.Services
         private readonly IHttpClientService _httpClient;
         private const string GoogleWalletUri = "membermobile/v2/Wallet/GooglePass?ContractId=";
 
+        public DroidIdCardService(IHttpClientService httpClient, ILocalDataService localDataService)
+            : base(httpClient, localDataService)
+        {
+            _httpClient = httpClient;
+        }
+
         public new async System.Threading.Tasks.Task<string> GetGoogleWalletDetails(string contractId)
         {
             var url = ExtensionMethods.CreateUrl(GoogleWalletUri) + contractId;

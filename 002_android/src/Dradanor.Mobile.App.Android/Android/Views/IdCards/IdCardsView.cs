@@ -53,6 +53,7 @@ namespace Dradanor.Mobile.App.Droid.Views.IdCards
             {
                 //Display the inactive member view
                 _view = this.BindingInflate(Resource.Layout.id_cards_view_inactive, null);
+                ((ViewGroup)view).AddView(_view);
             }
             else if (ViewModel.ActiveMember == null || (ViewModel.ActiveMember.FrontImage == null && ViewModel.ActiveMember.BackImage == null))
             {

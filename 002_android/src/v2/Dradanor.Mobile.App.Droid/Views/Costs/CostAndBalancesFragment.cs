@@ -95,6 +95,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Costs
 				_loadingLayout.Visibility = ViewStates.Gone;
 			}
 
+			if (_cost != null) SetCosts(_cost);
 			return view;
 		}
 

@@ -7,7 +7,6 @@ namespace Dradanor.Mobile.App.Core.Models.Benefits
         Vision,
         Contraceptive,
         Unknown,
-        Default,
-        Health
+        Default
     }
 }
