@@ -44,7 +44,7 @@ namespace Dradanor.Mobile.App.Core.ApplicationObjects
 
         public bool Nonlinkeduser { get; set; }
 
-        public bool PromptUserDifferentPlan { get; set; }
+        public bool PromptUserDifferentPlan { get; set; } = true;
 
         public bool VersionHasBeenChecked { get; set; }
 
@@ -106,6 +106,7 @@ namespace Dradanor.Mobile.App.Core.ApplicationObjects
             LoggedIn = false;
             IsLoginStart = false;
             Nonlinkeduser = false;
+            PromptUserDifferentPlan = true;
             _backgroundedAt = null;
 
             Mvx.IoCProvider.Resolve<ISessionTimeoutService>().Stop();

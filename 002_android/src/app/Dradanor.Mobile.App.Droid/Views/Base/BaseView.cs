@@ -127,6 +127,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Base
                 alert.SetButton2("OK", (sender, args) =>
                                        {
                                            //User agreed to dimiss!
+                                           ViewModelBase.AppSession.AlertShowing = false;
                                            alert.Hide();
                                            alert = null;
                                        });
