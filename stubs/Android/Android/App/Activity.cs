@@ -214,8 +214,18 @@ namespace Android.App
 
         internal void SelectOptionsItem(IMenuItem item)
         {
+            // An action provider's submenu shows in place of the options menu until one of its items is chosen.
+            if (item is Views.MenuItem { ActionProvider.HasSubMenu: true } parent)
+            {
+                var subMenu = new Views.Menu();
+                parent.ActionProvider.OnPrepareSubMenu(subMenu);
+                OptionsMenu = subMenu;
+                return;
+            }
+
             if (item is Views.MenuItem own && own.Listener?.OnMenuItemClick(item) == true)
             {
+                InvalidateOptionsMenu();
                 return;
             }
 

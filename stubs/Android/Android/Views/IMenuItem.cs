@@ -14,5 +14,7 @@ namespace Android.Views
         IMenuItem SetIcon(Drawable icon);
 
         IMenuItem SetOnMenuItemClickListener(IMenuItemOnMenuItemClickListener listener);
+
+        IMenuItem SetActionProvider(ActionProvider actionProvider);
     }
 }

@@ -25,6 +25,8 @@ namespace Android.Views
 
         public IMenuItemOnMenuItemClickListener Listener { get; private set; }
 
+        public ActionProvider ActionProvider { get; private set; }
+
         public Java.Lang.ICharSequence TitleFormatted => new Java.Lang.String(Title);
 
         public IMenuItem SetIcon(int iconRes)
@@ -42,6 +44,12 @@ namespace Android.Views
         public IMenuItem SetOnMenuItemClickListener(IMenuItemOnMenuItemClickListener listener)
         {
             Listener = listener;
+            return this;
+        }
+
+        public IMenuItem SetActionProvider(ActionProvider actionProvider)
+        {
+            ActionProvider = actionProvider;
             return this;
         }
     }

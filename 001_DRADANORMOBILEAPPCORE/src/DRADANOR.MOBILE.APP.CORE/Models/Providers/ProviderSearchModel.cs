@@ -85,6 +85,22 @@ namespace Dradanor.Mobile.App.Core.Models.Providers
             }
         }
 
+        public void ClearFacet(string key)
+        {
+            switch (key)
+            {
+                case "radius":
+                    Radius = 0;
+                    break;
+                case "qbpc":
+                    IsQbpcTopPerforming = false;
+                    break;
+                default:
+                    Facets?.Remove(key);
+                    break;
+            }
+        }
+
         public void ClearAllFacets()
         {
             Facets?.Clear();

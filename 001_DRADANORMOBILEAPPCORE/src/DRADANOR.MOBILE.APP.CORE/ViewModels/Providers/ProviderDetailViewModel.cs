@@ -72,6 +72,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels.Providers
         public void SaveDoctor(){
             SavedProviderViewModel.SaveDoctor(Provider);
             Provider.SavedDoctor = Provider.SavedDoctor ? false : true;
+            IsSaved = Provider.SavedDoctor;
             GetSavedDoctors();
         }
 

@@ -259,7 +259,7 @@ public class ProviderSearchResultsViewModel : BaseViewModel, IMvxViewModel<Provi
     public void ShowSavedProvider(ProviderModel provider)
     {
         var p = JsonSerializer.Serialize(provider);
-        NavigationService.Navigate<ProviderDetailViewModel>(p, null);
+        NavigationService.Navigate<ProviderDetailViewModel, ProviderModel>(provider);
     }
 
     public ICommand ItemSelectedCommand
