@@ -22,6 +22,7 @@ using Dradanor.Mobile.App.Droid.Helpers.Popups;
 using Android.Graphics;
 using Android.Text.Style;
 using AndroidX.Fragment.App;
+using Dradanor.Mobile.App.Core.Interfaces;
 using Dradanor.Mobile.App.Core.Interfaces.Services;
 using Dradanor.Mobile.App.Core.ViewModels;
 using Dradanor.Mobile.App.Droid.Helpers;
@@ -68,6 +69,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Providers
         {
             base.OnCreateView(inflater, container, savedInstanceState);
             _view = this.BindingInflate(DradanorResources.Layout.ProviderSearch, null);
+            HasOptionsMenu = true;
 
             _scrollView = _view.FindViewById<ScrollView>(DradanorResources.Id.ProviderSearch_Layout);
             _networkSpinner = _view.FindViewById<MvxSpinner>(DradanorResources.Id.ProviderSearch_Network);
@@ -152,6 +154,32 @@ namespace Dradanor.Mobile.App.Droid.Views.Providers
             CheckLocationServices();
 
             return _view;
+        }
+
+        public override void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater)
+        {
+            menu.Add(0, DradanorResources.Id.action_favorite, 0, "Saved Doctors");
+            base.OnCreateOptionsMenu(menu, inflater);
+        }
+
+        public override bool OnOptionsItemSelected(IMenuItem item)
+        {
+            if (item.ItemId != DradanorResources.Id.action_favorite)
+                return base.OnOptionsItemSelected(item);
+
+            var savedDoctors = Mvx.IoCProvider.Resolve<IProviderSearchService>().GetSavedDoctors();
+            if (savedDoctors != null && savedDoctors.IsValid())
+            {
+                var point = new Point();
+                Activity.WindowManager.DefaultDisplay.GetSize(point);
+                new SavedDoctorPopupWindow(Activity).Show(_scrollView, point, savedDoctors);
+            }
+            else
+            {
+                Toast.MakeText(Activity, "You currently have no Saved Doctors", ToastLength.Short).Show();
+            }
+
+            return true;
         }
 
         private void _networkSpinner_Touch(object sender, View.TouchEventArgs e)
