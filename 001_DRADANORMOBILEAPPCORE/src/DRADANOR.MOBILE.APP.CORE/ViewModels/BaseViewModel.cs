@@ -382,7 +382,8 @@ namespace Dradanor.Mobile.App.Core.ViewModels
                 new LinkMenuViewModel(Section.IdCard,"My ID Card"),
                 new LinkMenuViewModel(Section.Claims,"My Claims"),
                 new LinkMenuViewModel(Section.Benefits,"My Benefits"),
-                new LinkMenuViewModel(Section.Costs,"My Costs & Balances")
+                new LinkMenuViewModel(Section.Costs,"My Costs & Balances"),
+                new LinkMenuViewModel(Section.UrgentCare, "Urgent Care")
             };
 
             if ((_subrogationFeatureFlag?.FlagIsEnabled) ?? false)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Dradanor.Mobile.App.Core.ApplicationObjects;
+using Dradanor.Mobile.App.Core.ApplicationObjects.Enums;
 using Dradanor.Mobile.App.Core.Interfaces;
 using Dradanor.Mobile.App.Core.Interfaces.Utils;
 using Dradanor.Mobile.App.Core.Messages;
@@ -66,8 +67,8 @@ namespace Dradanor.Mobile.App.Core.ViewModels.UrgentCare
                 _location = value;
 
                 if (value == null) return;
-                SearchParameters.Latitude = 30.4192451;
-                SearchParameters.Longitude = -91.1448981;
+                SearchParameters.Latitude = value.Lat;
+                SearchParameters.Longitude = value.Lon;
                 RaisePropertyChanged(() => Location);
 
                 InvokeOnMainThread(async () => await Search());
@@ -112,6 +113,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels.UrgentCare
 
                 if (value == null) return;
                 _searchParameters.Network = value.Name;
+                _searchParameters.SelectedTiers = Tiers.OneTwoThree;
                 RaisePropertyChanged(() => ProviderNetwork);
 
                 RaisePropertyChanged(() => SearchParameters);
