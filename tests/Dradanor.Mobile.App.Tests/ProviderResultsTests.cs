@@ -1,0 +1,53 @@
+using AndroidHost;
+
+namespace Dradanor.Mobile.App.Tests
+{
+    [Collection(AppCollection.Name)]
+    public class ProviderResultsTests
+    {
+        internal static string SearchFamilyMedicineInBatonRouge()
+        {
+            FindDoctorTests.OpenFindADoctor(true, null);
+            Device.Type("ProviderSearch_Location", "Baton Rouge");
+            Device.Type("ProviderSearch_SearchInput", "Family Medicine");
+            Device.Tap("ProviderSearch_Button");
+            return Device.Screen();
+        }
+
+        [Fact]
+        public void PagingSortAndRefineChangeTheListAndRowOpensDetail()
+        {
+            Assert.Contains("#providerresults_count \"Showing 1 to 50 of 53\"", SearchFamilyMedicineInBatonRouge());
+            Device.Tap("providerresults_next");
+            Assert.Contains("#providerresults_count \"Showing 51 to 53 of 53\"", Device.Screen());
+            Device.Tap("providerresults_previous");
+            Assert.Contains("#providerresults_page \"Page 1\"", Device.Screen());
+
+            Device.Pick("providerresults_sort", 3);
+            Assert.Contains("- [0]\n    TextView \"Yvette Falgout, MD\"", Device.Screen());
+
+            Device.ChooseMenuItem("Refine");
+            Device.ChooseMenuItem("Filter");
+            Device.Pick("refine_facets", 3);
+            Assert.Contains("dialog: \"Radius\"", Device.Screen());
+            Device.Pick("refine_values", 0);
+            Assert.Contains("\"Showing 1 to 16 of 16\"", Device.Screen());
+
+            Device.ChooseMenuItem("Refine");
+            Device.ChooseMenuItem("Filter");
+            Device.Pick("refine_facets", 4);
+            Device.Pick("refine_values", 2);
+            Assert.Contains("\"Showing 1 to 4 of 4\"", Device.Screen());
+
+            Device.ChooseMenuItem("Refine");
+            Assert.Contains("menu: Radius: 5 Miles | Filter", Device.Screen());
+            Device.ChooseMenuItem("Radius: 5 Miles");
+            Assert.Contains("\"Showing 1 to 11 of 11\"", Device.Screen());
+
+            Device.Pick("providerresults_list", 0);
+            var detail = Device.Screen();
+            Assert.StartsWith("activity: ProviderDetailView", detail);
+            Assert.Contains("#providerdetail_name \"Yvette Falgout, MD\"", detail);
+        }
+    }
+}
