@@ -49,5 +49,19 @@ namespace Dradanor.Mobile.App.Tests
             Assert.StartsWith("activity: ProviderDetailView", detail);
             Assert.Contains("#providerdetail_name \"Yvette Falgout, MD\"", detail);
         }
+
+        [Fact]
+        public void NewSearchStartsOnFirstPageByRelevancy()
+        {
+            SearchFamilyMedicineInBatonRouge();
+            Device.Tap("providerresults_next");
+            Device.Pick("providerresults_sort", 3);
+            Device.Back();
+            Device.Tap("ProviderSearch_Button");
+
+            var screen = Device.Screen();
+            Assert.Contains("#providerresults_sort \"Sort by Relevancy\" (2/4)", screen);
+            Assert.Contains("#providerresults_count \"Showing 1 to 50 of 53\"", screen);
+        }
     }
 }

@@ -79,6 +79,7 @@ public class ProviderSearchResultsViewModel : BaseViewModel, IMvxViewModel<Provi
 
     public void Prepare(ProviderSearchModel parameter)
     {
+        parameter.Init();
         SearchParameters = parameter;
         CheckNetworkForTier();
     }
