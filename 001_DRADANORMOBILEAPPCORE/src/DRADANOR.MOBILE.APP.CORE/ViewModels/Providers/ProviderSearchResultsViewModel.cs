@@ -79,6 +79,7 @@ public class ProviderSearchResultsViewModel : BaseViewModel, IMvxViewModel<Provi
 
     public void Prepare(ProviderSearchModel parameter)
     {
+        parameter.Init();
         SearchParameters = parameter;
         CheckNetworkForTier();
     }
@@ -259,7 +260,7 @@ public class ProviderSearchResultsViewModel : BaseViewModel, IMvxViewModel<Provi
     public void ShowSavedProvider(ProviderModel provider)
     {
         var p = JsonSerializer.Serialize(provider);
-        NavigationService.Navigate<ProviderDetailViewModel>(p, null);
+        NavigationService.Navigate<ProviderDetailViewModel, ProviderModel>(provider);
     }
 
     public ICommand ItemSelectedCommand
