@@ -10,7 +10,7 @@ namespace Dradanor.Mobile.App.Tests
         {
             AppHost.Launch();
             Device.Up();
-            Device.Pick("left_drawer", 7);
+            Device.Pick("left_drawer", 8);
 
             Device.Tap("forms_injury_or_illness");
 
