@@ -22,6 +22,10 @@ namespace Dradanor.Mobile.App.Tests
             Assert.Contains("We will respond in 1-2 business days.", sent);
             Device.Tap("OK");
             Assert.StartsWith("activity: ContactUsView", Device.Screen());
+
+            Device.Tap("btnSecureInquiry");
+            Device.Tap("SendInquiryButton");
+            Assert.Contains("Please fix highlighted fields to submit inquiry.", Device.Screen());
         }
 
         [Fact]

@@ -40,6 +40,9 @@ namespace Dradanor.Mobile.App.Tests
             Assert.DoesNotContain("Log Out", screen);
             Device.Up();
             Assert.Contains("\"Log in for a better app experience »\"", Device.Screen());
+
+            Device.Pick("left_drawer", 0);
+            Assert.True(session.LoggedIn);
         }
     }
 }

@@ -60,6 +60,24 @@ namespace AndroidHost
 
         public static void Clear() => TearDown(PopFrom(0));
 
+        // Another app over this one (the browser signing in): the activity on screen stops, and starts again when it is back.
+        public static void Cover() => UiLoop.Instance.RunOrPost(() =>
+        {
+            if (Top?.LifeState == Activity.Resumed)
+            {
+                Top.PerformPause();
+                Top.PerformStop();
+            }
+        });
+
+        public static void Uncover() => UiLoop.Instance.RunOrPost(() =>
+        {
+            if (Top != null)
+            {
+                Resume(Top);
+            }
+        });
+
         private static void LaunchNow(Intent intent)
         {
             var type = intent.ComponentType;

@@ -46,6 +46,8 @@ namespace AndroidHost
         public static void Start(Application application) => Act(() =>
         {
             Application.Current = application;
+            Microsoft.Maui.Authentication.WebAuthenticator.BrowserOpened = ActivityStack.Cover;
+            Microsoft.Maui.Authentication.WebAuthenticator.BrowserClosed = ActivityStack.Uncover;
             application.OnCreate();
         });
 

@@ -1,11 +1,29 @@
-// Stand-in for Maui's WebAuthenticator: does the phone browser's part, following the sign-in server's redirects until one reaches the callback address.
+// Stand-in for Maui's WebAuthenticator: does the phone browser's part, covering the app and following the sign-in server's redirects until one reaches the callback address.
 namespace Microsoft.Maui.Authentication
 {
     public static class WebAuthenticator
     {
         private const int MaximumRedirects = 10;
 
+        // Host-facing: the browser comes over the app while the member signs in, and hands back to it at the end.
+        public static Action BrowserOpened { get; set; }
+
+        public static Action BrowserClosed { get; set; }
+
         public static async Task<WebAuthenticatorResult> AuthenticateAsync(Uri url, Uri callbackUrl)
+        {
+            BrowserOpened?.Invoke();
+            try
+            {
+                return await FollowRedirects(url, callbackUrl);
+            }
+            finally
+            {
+                BrowserClosed?.Invoke();
+            }
+        }
+
+        private static async Task<WebAuthenticatorResult> FollowRedirects(Uri url, Uri callbackUrl)
         {
             using var client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
             var address = url;

@@ -243,6 +243,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Base
         protected override void OnDestroy()
         {
             UnSubscribeToMessaging();
+            ViewModelBase.AppSession.AlertShowing = false;
             base.OnDestroy();
         }
 
