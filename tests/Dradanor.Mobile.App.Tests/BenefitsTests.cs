@@ -11,11 +11,17 @@ namespace Dradanor.Mobile.App.Tests
             AppHost.Launch();
             Device.Up();
             Device.Pick("left_drawer", 0);
+            Device.Tap("home_claims");
             Device.Up();
             Device.Pick("left_drawer", 5);
 
             var medical = Device.Screen();
             Assert.Contains("PagerTabStrip #benefits_pager_tabs [MEDICAL] DENTAL VISION", medical);
+            Assert.DoesNotContain("Saved Claims", medical);
+            Device.Pick("benefits_member", 1);
+            Assert.Contains("PagerTabStrip #benefits_pager_tabs [MEDICAL] DENTAL\n", Device.Screen());
+            Device.Pick("benefits_member", 0);
+            Assert.Contains("PagerTabStrip #benefits_pager_tabs [MEDICAL] DENTAL VISION", Device.Screen());
             Assert.Contains("ExpandableListView #BenefitListView (4 rows)", medical);
             Device.Pick("benefits_pager_tabs", 1);
             Assert.Contains("\"Dental Care\"", Device.Screen());

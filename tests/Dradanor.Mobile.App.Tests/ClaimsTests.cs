@@ -11,6 +11,9 @@ namespace Dradanor.Mobile.App.Tests
         {
             OpenClaims();
             Assert.Contains("\"Showing 1 to 20 of 24\"", Device.Screen());
+            Device.ChooseMenuItem("Filter");
+            Device.Pick("claims_viewMembers", 2);
+            Device.Back();
 
             Device.Tap("tvNext");
             Assert.Contains("\"Showing 21 to 24 of 24\"", Device.Screen());
@@ -64,11 +67,11 @@ namespace Dradanor.Mobile.App.Tests
             Device.ChooseMenuItem("Saved Claims");
             Assert.Contains("toast: \"You currently have no Saved Claims\"", Device.Screen());
 
-            Device.Tap("item_favorite_button", 2);
+            Device.Tap("item_favorite_button", 9);
             Assert.Contains("dialog: \"Save Claim\"", Device.Screen());
             Device.Tap("alertCheckBox");
             Device.Tap("Ok");
-            Device.Tap("item_favorite_button", 0);
+            Device.Tap("item_favorite_button", 3);
             Assert.DoesNotContain("dialog:", Device.Screen());
 
             Device.ChooseMenuItem("Filter");
@@ -76,9 +79,11 @@ namespace Dradanor.Mobile.App.Tests
             Assert.Equal(2, Device.Screen().Split("#item_favorite_button \"Saved\"").Length - 1);
 
             Device.ChooseMenuItem("Saved Claims");
-            Assert.Contains("#count_text \"2 Saved Claims\"", Device.Screen());
+            var saved = Device.Screen();
+            Assert.Contains("#count_text \"2 Saved Claims\"", saved);
+            Assert.Matches("\"11/16/2026\"(.|\n)*\"11/26/2025\"", saved[saved.IndexOf("popup:")..]);
             Device.Pick("saved_claims_list", 1);
-            Assert.StartsWith("activity: ClaimGroupView", Device.Screen());
+            Assert.StartsWith("activity: ClaimsDetailView", Device.Screen());
 
             Device.Back();
             Device.ChooseMenuItem("Saved Claims");

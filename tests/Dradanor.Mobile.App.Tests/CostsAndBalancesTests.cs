@@ -15,6 +15,10 @@ namespace Dradanor.Mobile.App.Tests
             Device.Pick("left_drawer", 6);
 
             Assert.Contains("PagerTabStrip #fragment_costsandbalances_pager_tabs [MEDICAL] DENTAL VISION", Device.Screen());
+            Device.Pick("fragment_costsandbalances_member", 1);
+            Assert.Contains("PagerTabStrip #fragment_costsandbalances_pager_tabs [MEDICAL] DENTAL\n", Device.Screen());
+            Device.Pick("fragment_costsandbalances_member", 0);
+            Assert.Contains("PagerTabStrip #fragment_costsandbalances_pager_tabs [MEDICAL] DENTAL VISION", Device.Screen());
             Device.Pick("cost_and_balances_list_view", 4);
             Assert.Contains("TextView #item_carryover_remaining \"$250.00\"", Device.Screen());
 

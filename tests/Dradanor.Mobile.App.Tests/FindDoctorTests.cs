@@ -32,6 +32,8 @@ namespace Dradanor.Mobile.App.Tests
         {
             var screen = OpenFindADoctor(true, "30.45,-91.15");
             Assert.Contains("MvxSpinner #ProviderSearch_Network \"Blue Choice PPO\" (2/3)", screen);
+            Device.Tap("ProviderSearch_Button");
+            Device.Tap("OK");
 
             Device.Type("ProviderSearch_SearchInput", "Pe");
             Assert.Contains("TextView #textViewName \"Pediatrics\"", Device.Screen());
@@ -41,6 +43,8 @@ namespace Dradanor.Mobile.App.Tests
             screen = Device.Screen();
             Assert.StartsWith("activity: ProviderSearchResultsView", screen);
             Assert.Contains("TextView \"Marcus Thibodeaux, MD\"\n    TextView \"Pediatrics\"\n    TextView \"5.1 miles\"", screen);
+            Device.Back();
+            Assert.DoesNotContain("Please enter a valid search query.", Device.Screen());
         }
 
         [Theory]

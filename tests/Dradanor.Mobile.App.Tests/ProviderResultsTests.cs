@@ -40,9 +40,24 @@ namespace Dradanor.Mobile.App.Tests
             Assert.Contains("\"Showing 1 to 4 of 4\"", Device.Screen());
 
             Device.ChooseMenuItem("Refine");
-            Assert.Contains("menu: Radius: 5 Miles | Filter", Device.Screen());
+            Assert.Contains("menu: Radius: 5 Miles | Tiers: Tier 2 | Clear All | Filter", Device.Screen());
             Device.ChooseMenuItem("Radius: 5 Miles");
             Assert.Contains("\"Showing 1 to 11 of 11\"", Device.Screen());
+            Device.ChooseMenuItem("Refine");
+            Device.ChooseMenuItem("Tiers: Tier 2");
+            Assert.Contains("\"Showing 1 to 50 of 53\"", Device.Screen());
+
+            Device.ChooseMenuItem("Refine");
+            Device.ChooseMenuItem("Filter");
+            Device.Pick("refine_facets", 0);
+            Device.Pick("refine_values", 0);
+            Device.ChooseMenuItem("Refine");
+            Device.ChooseMenuItem("Filter");
+            Device.Pick("refine_facets", 3);
+            Device.Pick("refine_values", 0);
+            Device.ChooseMenuItem("Refine");
+            Device.ChooseMenuItem("Clear All");
+            Assert.Contains("\"Showing 1 to 50 of 53\"", Device.Screen());
 
             Device.Pick("providerresults_list", 0);
             var detail = Device.Screen();
@@ -56,6 +71,15 @@ namespace Dradanor.Mobile.App.Tests
             SearchFamilyMedicineInBatonRouge();
             Device.Tap("providerresults_next");
             Device.Pick("providerresults_sort", 3);
+            Device.ChooseMenuItem("Refine");
+            Device.ChooseMenuItem("Filter");
+            Device.Pick("refine_facets", 3);
+            Device.Pick("refine_values", 0);
+            Device.ChooseMenuItem("Refine");
+            Device.ChooseMenuItem("Filter");
+            Device.Pick("refine_facets", 4);
+            Device.Pick("refine_values", 2);
+            Assert.Contains("\"Showing 1 to 4 of 4\"", Device.Screen());
             Device.Back();
             Device.Tap("ProviderSearch_Button");
 

@@ -29,6 +29,19 @@ namespace Dradanor.Mobile.App.Tests
         }
 
         [Fact]
+        public void InquirySignedOutSignsInThenSends()
+        {
+            AppHost.Launch();
+            Device.ChooseMenuItem("Contact Us");
+            Device.Tap("btnSecureInquiry");
+            Assert.Contains("EditText #inquiry_email [jordan.doe@example.com]", Device.Screen());
+
+            Device.Type("inquiry_question", "Is my flu shot covered?");
+            Device.Tap("SendInquiryButton");
+            Assert.Contains("dialog: \"Thank You\"", Device.Screen());
+        }
+
+        [Fact]
         public void MailReplyGoesToTheSavedAddress()
         {
             OpenForm();

@@ -35,5 +35,19 @@ namespace Dradanor.Mobile.App.Tests
             Device.Pick("PropersearchTabList", 0);
             Assert.Contains("#providerdetail_name \"Acadiana Urgent Care\"", Device.Screen());
         }
+
+        [Fact]
+        public void UrgentCareSignedOutAsksTheNetworkThenListsNearbyCentres()
+        {
+            Environment.SetEnvironmentVariable("DRADANOR_LOCATION", "30.2241,-92.0198");
+            AppHost.Launch();
+            Device.Up();
+            Device.Pick("left_drawer", 7);
+            Assert.Contains("Spinner #AlertDialogSpinner \"Select a Network\"", Device.Screen());
+
+            Device.Pick("AlertDialogSpinner", 1);
+            Device.Tap("AlertDialogButton");
+            Assert.Contains("TextView \"Acadiana Urgent Care\"", Device.Screen());
+        }
     }
 }

@@ -734,7 +734,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels
                 {
                     await jp.Navigate<T>();
                 }
-                else if (ServiceAvailability.ServiceType.Forms.Equals(type))
+                else if (ServiceAvailability.ServiceType.Forms.Equals(type) || ServiceAvailability.ServiceType.UrgentCare.Equals(type))
                 {
                     await jp.Navigate<T>();
                 }

@@ -10,11 +10,13 @@ using Java.Lang;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 using System;
+using System.ComponentModel;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Android.Widget;
 using AndroidX.Fragment.App;
+using MvvmCross.WeakSubscription;
 
 namespace Dradanor.Mobile.App.Droid.Views.Benefits
 {
@@ -76,6 +78,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Benefits
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             base.OnCreateView(inflater, container, savedInstanceState);
+            BenefitsViewModel.WeakSubscribe(PropertyChanged);
             if (BenefitsViewModel.HasActiveCoverage)
             {
                 _view = this.BindingInflate(Resource.Layout.benefits_view, null);
@@ -109,6 +112,12 @@ namespace Dradanor.Mobile.App.Droid.Views.Benefits
                     await LoadFragment(healthFragment);
                 }
             }
+        }
+
+        private void PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(BenefitsViewModel.ActiveMember))
+                Activity?.Recreate();
         }
 
         public void ShowBenefitDetail(BenefitSubCategory item, BenefitType type) 

@@ -95,6 +95,9 @@ namespace Dradanor.Mobile.App.Core.Models.Providers
                 case "qbpc":
                     IsQbpcTopPerforming = false;
                     break;
+                case "tiers":
+                    SelectedTiers = Tiers.OneTwoThree;
+                    break;
                 default:
                     Facets?.Remove(key);
                     break;
@@ -105,6 +108,8 @@ namespace Dradanor.Mobile.App.Core.Models.Providers
         {
             Facets?.Clear();
             IsQbpcTopPerforming = false;
+            Radius = 0;
+            SelectedTiers = Tiers.OneTwoThree;
         }
 
         public ObservableCollection<FacetModel> GetCurrentFacets(ObservableCollection<FacetModel> facets)

@@ -188,10 +188,10 @@ public class ProviderSearchResultsViewModel : BaseViewModel, IMvxViewModel<Provi
         AddQBPC();
         AddRadius();
 
-        GetCurrentlySelectedFacets();
-
         if (!string.IsNullOrWhiteSpace(SearchParameters.Network) && !SearchParameters.Network.Equals("All Networks"))
             AddTierRefinement();
+
+        GetCurrentlySelectedFacets();
     }
 
     public async Task Refine()

@@ -131,7 +131,7 @@ public class SavedClaimsPopupWindow : BasePopupWindow
         Claims = result;
         Context.RunOnUiThread(() =>
         {
-            _adapter = new SavedClaimsAdapter(Context, Claims.ClaimGroups.OrderByDescending(k => k?.GroupClaimDate).ToList());
+            _adapter = new SavedClaimsAdapter(Context, Claims.ClaimGroups.OrderByDescending(k => k?.Claims?.Min(t => (DateTime?)t.ServiceDate)).ToList());
             _listView.Adapter = _adapter;
             _progressBar.Visibility = ViewStates.Gone;
             _countText = _window.FindViewById<TextView>(Resource.Id.count_text);

@@ -214,15 +214,26 @@ namespace AndroidX.Fragment.App
             fragment.Tag = tag ?? fragment.Tag;
             _added.Add(fragment);
             fragment.MoveTo(HostState);
+            InvalidateMenuOf(fragment);
         }
 
         private void Detach(Fragment fragment, bool keep)
         {
+            InvalidateMenuOf(fragment);
             _added.Remove(fragment);
             fragment.MoveTo(keep ? Fragment.Created : Fragment.Initializing);
             if (!keep)
             {
                 fragment.Manager = null;
+            }
+        }
+
+        // As Android does, adding or removing a fragment with an options menu rebuilds the activity's options menu.
+        private void InvalidateMenuOf(Fragment fragment)
+        {
+            if (fragment.MenuFragments.Any())
+            {
+                Activity?.InvalidateOptionsMenu();
             }
         }
     }

@@ -237,6 +237,8 @@ namespace Dradanor.Mobile.App.Core.ViewModels.Providers
 
         public async Task PerformSearch(bool showSearchResults)
         {
+            SearchParameters.Radius = 25;
+            SetSearchTiers();
             if (AppSession.LoggedIn)
             {
                 if (ShouldPromptNetwork())
@@ -581,6 +583,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels.Providers
             {
                 _searchQuery = value;
                 SearchParameters.SearchQuery = _searchQuery;
+                SearchQueryError = null;
                 RaisePropertyChanged(() => SearchQuery);
                 RaisePropertyChanged(() => SearchParameters);
             }

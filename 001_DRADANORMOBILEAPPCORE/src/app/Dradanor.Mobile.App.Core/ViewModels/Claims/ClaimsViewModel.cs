@@ -611,6 +611,11 @@ public class ClaimsViewModel : ProtectedViewModel
             .FirstOrDefault(a => a.Id
                 .Equals(SearchParameters.ClaimType));
 
+        if (CompleteMembers is not null)
+        {
+            SelectedCompleteMember = CompleteMembers.FirstOrDefault(m => SearchParameters.SelectedMembers?.Count == 1 && m.CimKey == SearchParameters.SelectedMembers[0], CompleteMembers.First());
+        }
+
         if (Providers?.Any() == true)
         {
             SelectedProvider = Providers

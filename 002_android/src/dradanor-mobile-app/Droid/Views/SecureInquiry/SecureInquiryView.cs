@@ -51,6 +51,10 @@ namespace Dradanor.Mobile.App.Droid.Views.SecureInquiry
                 fragment.Replace(Resource.Id.layout_main, secureFrag);
                 ViewModel.Update();
             }
+            else
+            {
+                ViewModel.ShowLoginViewModel();
+            }
 
             fragment.Commit();
         }

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Collections.Generic;
 using System.Linq;
 using Android.Content;
@@ -16,6 +17,7 @@ using Dradanor.Mobile.App.Droid.Views.Base;
 using Dradanor.Mobile.App.Droid.Views.Costs;
 using MvvmCross;
 using MvvmCross.Plugin.Messenger;
+using MvvmCross.WeakSubscription;
 using AndroidX.Fragment.App;
 using AndroidX.ViewPager.Widget;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
@@ -58,6 +60,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Costs
 		{
 			ExtensionMethods.LogInfo("CB View CreateView: " + _identifier);
 			var ignored = base.OnCreateView(inflater, container, savedInstanceState);
+			ViewModel.WeakSubscribe(PropertyChanged);
 
 			if (ViewModel.AppSession.ActiveMember == null || !ViewModel.AppSession.ActiveMember.HasActiveCoverage)
 			{
@@ -113,6 +116,12 @@ namespace Dradanor.Mobile.App.Droid.Views.Costs
 		{
 			base.OnViewStateRestored(savedInstanceState);
 			ExtensionMethods.LogInfo("********* CB OnViewStateRestored : " + _identifier);
+		}
+
+		private void PropertyChanged(object sender, PropertyChangedEventArgs e)
+		{
+			if (e.PropertyName == nameof(ViewModel.ActiveMember))
+				Activity?.Recreate();
 		}
 
 		#region ViewPager Members
