@@ -33,10 +33,7 @@ namespace Dradanor.Mobile.App.Tests
             Device.Pick("refine_values", 0);
             Assert.Contains("\"Showing 1 to 16 of 16\"", Device.Screen());
 
-            Device.ChooseMenuItem("Refine");
-            Device.ChooseMenuItem("Filter");
-            Device.Pick("refine_facets", 4);
-            Device.Pick("refine_values", 2);
+            Refine(4, 2);
             Assert.Contains("\"Showing 1 to 4 of 4\"", Device.Screen());
 
             Device.ChooseMenuItem("Refine");
@@ -47,14 +44,8 @@ namespace Dradanor.Mobile.App.Tests
             Device.ChooseMenuItem("Tiers: Tier 2");
             Assert.Contains("\"Showing 1 to 50 of 53\"", Device.Screen());
 
-            Device.ChooseMenuItem("Refine");
-            Device.ChooseMenuItem("Filter");
-            Device.Pick("refine_facets", 0);
-            Device.Pick("refine_values", 0);
-            Device.ChooseMenuItem("Refine");
-            Device.ChooseMenuItem("Filter");
-            Device.Pick("refine_facets", 3);
-            Device.Pick("refine_values", 0);
+            Refine(0, 0);
+            Refine(3, 0);
             Device.ChooseMenuItem("Refine");
             Device.ChooseMenuItem("Clear All");
             Assert.Contains("\"Showing 1 to 50 of 53\"", Device.Screen());
@@ -71,14 +62,8 @@ namespace Dradanor.Mobile.App.Tests
             SearchFamilyMedicineInBatonRouge();
             Device.Tap("providerresults_next");
             Device.Pick("providerresults_sort", 3);
-            Device.ChooseMenuItem("Refine");
-            Device.ChooseMenuItem("Filter");
-            Device.Pick("refine_facets", 3);
-            Device.Pick("refine_values", 0);
-            Device.ChooseMenuItem("Refine");
-            Device.ChooseMenuItem("Filter");
-            Device.Pick("refine_facets", 4);
-            Device.Pick("refine_values", 2);
+            Refine(3, 0);
+            Refine(4, 2);
             Assert.Contains("\"Showing 1 to 4 of 4\"", Device.Screen());
             Device.Back();
             Device.Tap("ProviderSearch_Button");
@@ -86,6 +71,15 @@ namespace Dradanor.Mobile.App.Tests
             var screen = Device.Screen();
             Assert.Contains("#providerresults_sort \"Sort by Relevancy\" (2/4)", screen);
             Assert.Contains("#providerresults_count \"Showing 1 to 50 of 53\"", screen);
+        }
+
+        // Refine → Filter, then a facet and one of its values.
+        private static void Refine(int facet, int value)
+        {
+            Device.ChooseMenuItem("Refine");
+            Device.ChooseMenuItem("Filter");
+            Device.Pick("refine_facets", facet);
+            Device.Pick("refine_values", value);
         }
     }
 }
