@@ -401,8 +401,8 @@ namespace Dradanor.Mobile.App.Core.ViewModels.Home
 			foreach (var keyValPair in keyValPairs)
 			{
 				var queryStrKey = keyValPair.Split('=')[0];
-				var queryStrValue = keyValPair.Split('=')[1];
-				queryValues.Add(queryStrKey, queryStrValue);
+				var queryStrValue = keyValPair.Split('=').ElementAtOrDefault(1);
+				queryValues[queryStrKey] = queryStrValue;
 			}
 			return queryValues;
 		}

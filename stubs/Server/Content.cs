@@ -146,9 +146,8 @@ public static class Content
 
     private static IResult FeatureFlag(HttpContext context, string name)
     {
-        var flags = context.Data().FeatureFlags;
-        var enabled = flags.FirstOrDefault(f => f.Key.Equals(name, StringComparison.OrdinalIgnoreCase)).Value;
-        return Api.Json(new { FlagIsEnabled = enabled });
+        var flag = context.Data().FeatureFlags.FirstOrDefault(f => f.Key.Equals(name, StringComparison.OrdinalIgnoreCase));
+        return flag.Key == null ? Results.Text("null", "application/json") : Api.Json(new { FlagIsEnabled = flag.Value });
     }
 
     private static IResult HelpSections(HttpContext context) =>

@@ -4,6 +4,7 @@ using AndroidHost;
 using Dradanor.Mobile.App.Droid;
 using Dradanor.Server;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
 using MvvmCross.Platforms.Android.Core;
 
 namespace Dradanor.Mobile.App.Tests
@@ -16,6 +17,7 @@ namespace Dradanor.Mobile.App.Tests
         {
             _server = await DradanorServer.StartAsync();
             Environment.SetEnvironmentVariable("DRADANOR_SERVER", DradanorServer.RootAddress(_server));
+            Environment.SetEnvironmentVariable("DRADANOR_CLIENT_SECRET", _server.Services.GetRequiredService<ServerData>().Sso.ClientSecret);
         }
 
         public async Task DisposeAsync()
@@ -42,6 +44,23 @@ namespace Dradanor.Mobile.App.Tests
             Device.Start((Application)Activator.CreateInstance(Device.FindApplication(app), IntPtr.Zero, JniHandleOwnership.DoNotTransfer));
             Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(Application.Context).Edit().PutBoolean("TermsAndConditions", termsAccepted).Apply();
             Device.StartActivity(Device.FindLauncherActivity(app));
+        }
+
+        // Runs the steps against a server stand-in of their own, whose data they may change.
+        public static async Task OnOwnServer(Action<ServerData> steps)
+        {
+            var server = await DradanorServer.StartAsync();
+            var shared = Environment.GetEnvironmentVariable("DRADANOR_SERVER");
+            try
+            {
+                Environment.SetEnvironmentVariable("DRADANOR_SERVER", DradanorServer.RootAddress(server));
+                steps(server.Services.GetRequiredService<ServerData>());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("DRADANOR_SERVER", shared);
+                await server.StopAsync();
+            }
         }
     }
 }

@@ -16,7 +16,7 @@ namespace Dradanor.Mobile.App.Tests
         public void PlanAddressIsAcceptedOnlyWithThePinnedCertificate()
         {
             AppHost.Launch();
-            Mvx.IoCProvider.Resolve<AppConfig>().BypassCertificatePinningFeatureFlag = new FeatureFlag { FlagIsEnabled = true };
+            Mvx.IoCProvider.Resolve<AppConfig>().BypassCertificatePinningFeatureFlag = new FeatureFlag { FlagIsEnabled = false };
             HttpMessageHandler handler = Mvx.IoCProvider.Resolve<IHttpMessageHandlerFactory>().CreateHandler(HttpClientService.Name);
             while (handler is DelegatingHandler outer)
             {
@@ -38,6 +38,10 @@ namespace Dradanor.Mobile.App.Tests
             Device.Run(() => accepted = validate(request, other, null, SslPolicyErrors.None));
             Assert.False(accepted);
             Assert.Contains("dialog: \"Secure Connection Failed\"", Device.Screen());
+
+            Mvx.IoCProvider.Resolve<AppConfig>().BypassCertificatePinningFeatureFlag.FlagIsEnabled = true;
+            Device.Run(() => accepted = validate(request, other, null, SslPolicyErrors.None));
+            Assert.True(accepted);
         }
     }
 }

@@ -81,7 +81,7 @@ namespace Dradanor.Mobile.App.Tests
             Device.ChooseMenuItem("Saved Claims");
             var saved = Device.Screen();
             Assert.Contains("#count_text \"2 Saved Claims\"", saved);
-            Assert.Matches("\"11/16/2026\"(.|\n)*\"11/26/2025\"", saved[saved.IndexOf("popup:")..]);
+            Assert.Matches($"\"{DateTime.Today.AddDays(-25).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture)}\"(.|\n)*\"{DateTime.Today.AddDays(-380).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture)}\"", saved[saved.IndexOf("popup:")..]);
             Device.Pick("saved_claims_list", 1);
             Assert.StartsWith("activity: ClaimsDetailView", Device.Screen());
 

@@ -1,4 +1,5 @@
 using AndroidHost;
+using Dradanor.Server;
 
 namespace Dradanor.Mobile.App.Tests
 {
@@ -42,6 +43,19 @@ namespace Dradanor.Mobile.App.Tests
             Assert.Contains("TextView #office_title \"Lafayette Office\"", detail);
             Assert.Contains("\"Lafayette Office\\n3421 N University Ave\\nLafayette, LA 70507\"", detail);
             Assert.Contains("launcher: tel:3375550300", detail);
+        }
+
+        [Fact]
+        public async Task OfficeWhosePhonesShareATitleOpensWithTheFirst()
+        {
+            await AppHost.OnOwnServer(data =>
+            {
+                data.Offices.First(o => o.Phones.Any(p => p.Title == "TTY")).Phones.Add(new PhoneData { Title = "TTY", Number = "712" });
+                AppHost.Launch();
+                Device.ChooseMenuItem("Contact Us");
+                Device.Pick("contactus_member_offices", 0);
+                Assert.Contains("Button #office_phone \"TTY: 711\"", Device.Screen());
+            });
         }
     }
 }

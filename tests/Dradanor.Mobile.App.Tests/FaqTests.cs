@@ -20,5 +20,19 @@ namespace Dradanor.Mobile.App.Tests
             Device.Tap("faq_link");
             Assert.Contains("WebView #simpleweb_page \"" + Environment.GetEnvironmentVariable("DRADANOR_SERVER") + "site/registration\"", Device.Screen());
         }
+
+        [Fact]
+        public async Task FaqShowsItsStoredCopyWhenTheServerFails()
+        {
+            await AppHost.OnOwnServer(data =>
+            {
+                AppHost.Launch();
+                Device.ChooseMenuItem("FAQ");
+                data.Help = null;
+                Device.Back();
+                Device.ChooseMenuItem("FAQ");
+                Assert.Contains("TextView \"Id Cards\"", Device.Screen());
+            });
+        }
     }
 }

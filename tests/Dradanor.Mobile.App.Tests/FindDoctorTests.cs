@@ -107,5 +107,23 @@ namespace Dradanor.Mobile.App.Tests
             Device.Tap("Use My Plan");
             Assert.StartsWith("activity: ProviderSearchResultsView", Device.Screen());
         }
+
+        [Fact]
+        public async Task FindADoctorOpensWithoutItsSearchFlagAndUseMyPlanWithoutAMatchingNetworkKeepsTheSelectedOne()
+        {
+            await AppHost.OnOwnServer(data =>
+            {
+                data.FeatureFlags.Remove("UseSapphireProviderSearch");
+                data.Networks.ForEach(n => n.Prefix.Clear());
+                Assert.Contains("#ProviderSearch_Network \"All Networks\"", OpenFindADoctor(true, "30.45,-91.15"));
+
+                Device.Type("ProviderSearch_SearchInput", "Family Medicine");
+                Device.Tap("ProviderSearch_Button");
+                Device.Tap("Use My Plan");
+                var screen = Device.Screen();
+                Assert.Contains("#ProviderSearch_Network \"All Networks\"", screen);
+                Assert.Contains("dialog: \"Use this plan?\"", screen);
+            });
+        }
     }
 }

@@ -1,4 +1,6 @@
 using AndroidHost;
+using Dradanor.Mobile.App.Core.Interfaces;
+using MvvmCross;
 
 namespace Dradanor.Mobile.App.Tests
 {
@@ -9,6 +11,7 @@ namespace Dradanor.Mobile.App.Tests
         public void LaunchShowsHomeInMainViewAndMenuInDrawer()
         {
             AppHost.Launch();
+            Assert.Same(Mvx.IoCProvider.Resolve<IHttpClientService>(), Mvx.IoCProvider.Resolve<IHttpClientService>());
 
             var home = Device.Screen();
             Assert.StartsWith("activity: MainView", home);

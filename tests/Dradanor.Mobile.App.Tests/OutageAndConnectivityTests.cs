@@ -1,6 +1,5 @@
 using AndroidHost;
 using Dradanor.Server;
-using Microsoft.Extensions.DependencyInjection;
 
 namespace Dradanor.Mobile.App.Tests
 {
@@ -10,14 +9,11 @@ namespace Dradanor.Mobile.App.Tests
         [Fact]
         public async Task ServiceMarkedDownShowsTheNoticeGreysItsItemAndAlertsOnTap()
         {
-            var server = await DradanorServer.StartAsync();
-            var shared = Environment.GetEnvironmentVariable("DRADANOR_SERVER");
-            try
+            await AppHost.OnOwnServer(data =>
             {
-                var availability = server.Services.GetRequiredService<ServerData>().ServiceAvailability;
+                var availability = data.ServiceAvailability;
                 availability.Message = "Find a Doctor is down for maintenance.";
                 availability.Services.Single(s => s.ServiceType == ServiceType.Provider).Available = false;
-                Environment.SetEnvironmentVariable("DRADANOR_SERVER", DradanorServer.RootAddress(server));
                 AppHost.Launch();
                 Assert.Contains("\"Find a Doctor is down for maintenance.\"", Device.Screen());
 
@@ -28,12 +24,7 @@ namespace Dradanor.Mobile.App.Tests
 
                 Device.Pick("left_drawer", 2);
                 Assert.Contains("dialog: \"Find a Doctor\"\n  \"Find a Doctor is not available right now.\"", Device.Screen());
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("DRADANOR_SERVER", shared);
-                await server.StopAsync();
-            }
+            });
         }
 
         [Fact]

@@ -24,5 +24,7 @@ namespace MvvmCross.IoC
         void RegisterType<TInterface>(Func<TInterface> constructor) where TInterface : class;
 
         void RegisterType(Type tFrom, Type tTo);
+
+        void RegisterType(Type t, Func<object> constructor);
     }
 }

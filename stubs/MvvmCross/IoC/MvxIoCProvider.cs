@@ -96,6 +96,11 @@ namespace MvvmCross.IoC
             Register(tFrom, () => IoCConstruct(tTo));
         }
 
+        public void RegisterType(Type t, Func<object> constructor)
+        {
+            Register(t, constructor);
+        }
+
         private object Resolve(Type type)
         {
             var resolver = FindResolver(type) ?? throw new MvxException($"Cannot resolve {type.FullName}: it is not registered.");

@@ -12,6 +12,7 @@ namespace Dradanor.Mobile.App.Core.ApplicationObjects
     {
         private const string ServerVariable = "DRADANOR_SERVER";
         private const string DefaultServer = "http://127.0.0.1:5080/";
+        private const string ClientSecretVariable = "DRADANOR_CLIENT_SECRET";
 
         public enum Environment
         {
@@ -41,7 +42,7 @@ namespace Dradanor.Mobile.App.Core.ApplicationObjects
 
         public static string GoogleGeocodeUriBase => $"{Server}googleapis/";
 
-        public static string PingClientSecret => "dradanor-mobile-secret";
+        public static string PingClientSecret => System.Environment.GetEnvironmentVariable(ClientSecretVariable);
 
         public string PublicUriBase => $"{Server}public-content/";
 

@@ -16,7 +16,7 @@ namespace Dradanor.Mobile.App.Core.Utils
             }
 
             $"Calling {title} {digits}".LogInfo();
-            _ = Launcher.OpenAsync($"tel:{digits}");
+            Launcher.OpenAsync($"tel:{digits}").ContinueWith(t => t.Exception.LogError(), TaskContinuationOptions.OnlyOnFaulted);
         }
     }
 }

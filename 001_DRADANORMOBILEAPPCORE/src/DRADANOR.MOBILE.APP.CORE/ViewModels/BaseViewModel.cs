@@ -717,7 +717,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels
                     // update Find a dr (use native provider search or web provider search)
                     FeatureFlag? flag = await MvvmCross.Mvx.IoCProvider.Resolve<IFeatureFlagsService>().GetFeatureFlag(FeatureFlagType.UseSapphireProviderSearch);
 
-                    if (flag.FlagIsEnabled)
+                    if (flag?.FlagIsEnabled == true)
                     {
                         await ShowSapphireProviderSearch();
                     }

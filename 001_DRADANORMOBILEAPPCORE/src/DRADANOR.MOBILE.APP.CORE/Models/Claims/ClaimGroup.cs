@@ -129,7 +129,7 @@ public class ClaimGroup
     public string FormattedMemberName => $"Member: {Member}";
 
     [JsonIgnore]
-    public string ChargeDescriptionAlways => $"Charges ({Claims.Count()})";
+    public string ChargeDescriptionAlways => $"Charges ({Claims?.Count ?? 0})";
 
     [JsonIgnore]
     public string ChargeDescription => Claims is { Count: > 1 } ? $"Charges ({Claims.Count()})" : "Details";

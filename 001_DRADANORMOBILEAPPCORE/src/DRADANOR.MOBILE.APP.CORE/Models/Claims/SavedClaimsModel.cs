@@ -32,7 +32,7 @@ public class SavedClaimsModel : BaseModel
     public ObservableCollection<SavedClaimModel> SavedClaims { get; set; }
 
     [JsonIgnore]
-    public string SavedClaimsCountText => $"{SavedClaims.Count} Saved Claim{(SavedClaims.Count > 1 ? "s" : string.Empty)}";
+    public string SavedClaimsCountText => $"{SavedClaims?.Count ?? 0} Saved Claim{(SavedClaims?.Count == 1 ? string.Empty : "s")}";
 
     public override bool IsValid()
     {

@@ -104,6 +104,9 @@ namespace Dradanor.Mobile.App.Core.ViewModels.CostsAndBalances
             IsLoaded = false;
             CostAndBalances = null;
             CostDisplayModels = null;
+            LoadBenefitTypes();
+            _currentBenefitType = BenefitsList.FirstOrDefault();
+            RaisePropertyChanged(() => CurrentBenefitType);
             GetCostsAndBalances(CurrentBenefitType);
         }
 

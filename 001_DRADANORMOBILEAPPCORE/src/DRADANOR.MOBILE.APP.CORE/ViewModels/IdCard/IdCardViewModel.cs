@@ -57,7 +57,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels.IdCard
             var featureFlag = await Mvx.IoCProvider.Resolve<Interfaces.Settings.IFeatureFlagsService>()?
                 .GetFeatureFlag(deviceType);
 
-            IsDigitalIdCardFeatureEnabled = featureFlag.FlagIsEnabled;
+            IsDigitalIdCardFeatureEnabled = featureFlag?.FlagIsEnabled == true;
         }
 
         public async Task SetupContracts()

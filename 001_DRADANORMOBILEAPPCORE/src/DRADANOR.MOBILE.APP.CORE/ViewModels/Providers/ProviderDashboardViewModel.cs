@@ -128,8 +128,8 @@ namespace Dradanor.Mobile.App.Core.ViewModels.Providers
                 }
                 else
                 {
-                    FilterFacets();
                     SearchResults = tmpSearchResults;
+                    FilterFacets();
                     CurrentInView = new Range((SearchParameters.PageNum - 1) * _itemsPerPage, SearchParameters.PageNum * _itemsPerPage);
                 }
                 SortSpecialties();
@@ -237,7 +237,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels.Providers
         public async Task<bool> LoadPrevious(int param)
         {
             var liUpdateRequested = false;
-            if (SearchParameters.PageNum < param && SearchParameters.PageNum > 1)
+            if (SearchParameters.PageNum <= param && SearchParameters.PageNum > 1)
             {
                 SearchParameters.PageNum = 1;
                 await Update();

@@ -120,7 +120,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels.Providers
                 return -1;
             }
 
-            return Provider?.OtherLocations?.ToList().IndexOf(location) ?? -1;
+            return Provider?.OtherLocations?.Where(p => !p.Latitude.Equals(0) && !p.Longitude.Equals(0)).ToList().IndexOf(location) ?? -1;
         }
 
         public bool LocationIsFirstPosition(ProviderLocationModel location)

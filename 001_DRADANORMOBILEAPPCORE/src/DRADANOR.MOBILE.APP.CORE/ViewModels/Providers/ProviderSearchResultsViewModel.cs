@@ -209,7 +209,7 @@ public class ProviderSearchResultsViewModel : BaseViewModel, IMvxViewModel<Provi
         if (!IsLoadingResults)
         {
             var load = false;
-            if (SearchParameters.PageNum < param && SearchParameters.PageNum > 1)
+            if (SearchParameters.PageNum <= param && SearchParameters.PageNum > 1)
             {
                 SearchParameters.PageNum = 1;
                 load = true;
@@ -436,19 +436,19 @@ public class ProviderSearchResultsViewModel : BaseViewModel, IMvxViewModel<Provi
         }
 
     }
-    private static readonly FacetResult _tier2 = new FacetResult() { Value = "tier 2", IsSelected = false };
-    private static readonly FacetResult _tier3 = new FacetResult() { Value = "tier 3", IsSelected = false };
+    private readonly FacetResult _tier2 = new FacetResult() { Value = "tier 2", IsSelected = false };
+    private readonly FacetResult _tier3 = new FacetResult() { Value = "tier 3", IsSelected = false };
     private FacetResult _tier1 => new() { Value = "tier 1", IsSelected = SearchParameters.SelectedTiers.HasFlag(Tiers.Tier1) };
 
-    private static readonly FacetResult _enhancedTier = new FacetResult() { Value = "enhanced tier 1", IsSelected = false };
+    private readonly FacetResult _enhancedTier = new FacetResult() { Value = "enhanced tier 1", IsSelected = false };
 
-    private static readonly FacetResult _fiveMiles = new FacetResult() { Value = "5 miles", IsSelected = true };
-    private static readonly FacetResult _tenMiles = new FacetResult() { Value = "10 miles", IsSelected = false };
-    private static readonly FacetResult _fifteenMiles = new FacetResult() { Value = "15 miles", IsSelected = false };
-    private static readonly FacetResult _twentyMiles = new FacetResult() { Value = "20 miles", IsSelected = false };
-    private static readonly FacetResult _thirtyFiveMiles = new FacetResult() { Value = "35 miles", IsSelected = false };
-    private static readonly FacetResult _fiftyMiles = new FacetResult() { Value = "50 miles", IsSelected = false };
-    private static readonly FacetResult _seventyFiveMiles = new FacetResult() { Value = "75 miles", IsSelected = false };
+    private readonly FacetResult _fiveMiles = new FacetResult() { Value = "5 miles", IsSelected = true };
+    private readonly FacetResult _tenMiles = new FacetResult() { Value = "10 miles", IsSelected = false };
+    private readonly FacetResult _fifteenMiles = new FacetResult() { Value = "15 miles", IsSelected = false };
+    private readonly FacetResult _twentyMiles = new FacetResult() { Value = "20 miles", IsSelected = false };
+    private readonly FacetResult _thirtyFiveMiles = new FacetResult() { Value = "35 miles", IsSelected = false };
+    private readonly FacetResult _fiftyMiles = new FacetResult() { Value = "50 miles", IsSelected = false };
+    private readonly FacetResult _seventyFiveMiles = new FacetResult() { Value = "75 miles", IsSelected = false };
     private void AddTierRefinement()
     {
         var facetModel = new FacetModel

@@ -248,7 +248,6 @@ namespace Dradanor.Mobile.App.Core.ViewModels.UrgentCare
                         IsBusy = false;
                     }
 
-                    _reloadNetworksCount++;
                     continue;
                 }
             }
@@ -306,7 +305,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels.UrgentCare
 
                 SearchResults = SavedProviderViewModel.UpdateResultsWithSavedDoctors(SearchResults);
 
-                ResultsMessage = results.Result.Results.Any() ? "" :
+                ResultsMessage = SearchResults.Result.Results.Any() ? "" :
                     "There are no results. Please use the filter to select a different plan and try again.";
          
                 IsBusy = false;

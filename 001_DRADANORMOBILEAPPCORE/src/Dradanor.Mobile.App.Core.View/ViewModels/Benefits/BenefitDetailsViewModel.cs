@@ -43,8 +43,9 @@ public class BenefitDetailsViewModel : BaseViewModel, IMvxViewModel<BenefitDetai
             BenefitDetails = m;
             IsBusy = false;
         }
-        catch (System.Exception)
+        catch (System.Exception ex)
         {
+            ex.LogError();
             BenefitDetails = null;
             IsBusy = false;
         }
@@ -64,6 +65,8 @@ public class BenefitDetailsViewModel : BaseViewModel, IMvxViewModel<BenefitDetai
         {
             _currentBenefitType = value;
             RaisePropertyChanged(() => CurrentBenefitType);
+            RaisePropertyChanged(() => TypeTitle);
+            RaisePropertyChanged(() => ActiveMemberDobType);
         }
     }
 

@@ -48,6 +48,8 @@ namespace Dradanor.Mobile.App.Core.Services
                     {"URL", address }
                 };
                 Logger.Log(LogType.Error, e, logProperties);
+                helpSections = _localDataService.GetData<HelpSectionModel>(Filename, false);
+                UpdateText(helpSections);
             }
             return helpSections;
         }

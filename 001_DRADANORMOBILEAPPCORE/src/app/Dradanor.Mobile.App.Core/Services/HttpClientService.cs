@@ -36,9 +36,10 @@ namespace Dradanor.Mobile.App.Core.Services
 
         async Task<HttpResponseMessage> SendRequest(string url, HttpMethod httpMethod, CancellationToken cancellationToken = default)
         {
+            AuthenticationHeaderValue authorization = null;
             if (_appSession.AuthResponse != null)
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", _appSession.AuthResponse.access_token);
+                authorization = new AuthenticationHeaderValue("Bearer", _appSession.AuthResponse.access_token);
             }
             var headers = Mvx.IoCProvider.Resolve<IHttpHeaderValueList>();
             HttpResponseMessage response = null;
@@ -49,12 +50,12 @@ namespace Dradanor.Mobile.App.Core.Services
                     await Task.Delay(100, cancellationToken);
                 }
                 var request = new HttpRequestMessage(httpMethod, url);
+                request.Headers.Authorization = authorization;
                 headers.AddHeaders(request);
                 response = await _httpClient.SendAsync(request, cancellationToken);
                 CheckResponseStatus(response, url);
                 response.EnsureSuccessStatusCode();
             });
-            _httpClient.DefaultRequestHeaders.Authorization = null;
 
             return response;
         }

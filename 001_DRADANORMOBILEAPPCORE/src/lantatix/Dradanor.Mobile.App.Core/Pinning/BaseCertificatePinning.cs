@@ -103,7 +103,7 @@ namespace Dradanor.Mobile.App.Core.Pinning
 
             var isValid = sslpolicyerrors == SslPolicyErrors.None;
 
-            if (_appConfig.BypassCertificatePinningFeatureFlag?.FlagIsEnabled == true)
+            if (_appConfig.BypassCertificatePinningFeatureFlag?.FlagIsEnabled != true)
             {
                 isValid = Certificates.Any(cert => cert.Equals(certificate));
                 SendMessageIfCertIsNotValid(isValid);

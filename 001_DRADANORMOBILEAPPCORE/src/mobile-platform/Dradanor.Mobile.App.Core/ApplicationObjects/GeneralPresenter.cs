@@ -24,7 +24,7 @@ namespace Dradanor.Mobile.App.Core.ApplicationObjects
         public string Ok => "Ok";
         public string Cancel => "Cancel";
         public string SavedDoctorsAlertTitle => "Save Doctor";
-        public string SavedDoctorsAlertBody => "Saving a doctor saves their details to your device." + "If your device is accessed by someone else, they could view this data.";
+        public string SavedDoctorsAlertBody => "Saving a doctor saves their details to your device. " + "If your device is accessed by someone else, they could view this data.";
         public string SavedClaimsAlertTitle => "Save Claim";
         public string SavedClaimsAlertBody => "Saving a claim saves the claim details to your device. If your device is accessed by someone else, they could view this data.";
         public string RemoveDoctorAlertTitle => "Remove Saved Doctor";

@@ -80,7 +80,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels.Providers
         public void SaveCurrentSearchLocation()
         {
             if (IsLocationValid && !string.IsNullOrWhiteSpace(LocationQuery))
-                SavedLocationModel.Add(LocationQuery!, Location!);
+                SavedLocationModel.Add(LocationQuery!, SearchLocation!);
 
             _localPrefService.ClearData(SavedLocationKey);
             _localPrefService.WriteData(SavedLocationKey, SavedLocationModel);
@@ -213,7 +213,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels.Providers
             if (AppSession.LoggedIn && ProviderNetworks != null && ProviderNetworks.Any())
             {
                 var contractPrefix = AppSession.MemberSummary?.ContractPrefix ?? string.Empty;
-                ProviderNetwork = ProviderNetworks.FirstOrDefault(t => t.PrefixList.Any(y => y.Contains(contractPrefix)));
+                ProviderNetwork = ProviderNetworks.FirstOrDefault(t => t.PrefixList.Any(y => y.Contains(contractPrefix))) ?? ProviderNetwork;
             }
         }
 

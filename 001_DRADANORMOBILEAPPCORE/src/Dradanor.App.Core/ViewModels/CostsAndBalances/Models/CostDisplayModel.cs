@@ -30,7 +30,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels.CostsAndBalances
         {
             get
             {
-                return Values.Cast<ISubSection>().ToList();
+                return Values?.Cast<ISubSection>().ToList();
             }
             set
             {

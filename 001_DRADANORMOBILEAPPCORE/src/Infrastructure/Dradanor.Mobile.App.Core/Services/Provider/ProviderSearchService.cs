@@ -90,7 +90,7 @@ public class ProviderSearchService : BaseDataService, IProviderSearchService
     {
         if (savedProviders is not { } || !savedProviders.IsValid())
         {
-            ClearSavedDoctors();
+            _localDataService.ClearData(SavedDoctorsModel.UrgentCareFileName);
             return;
         }
 

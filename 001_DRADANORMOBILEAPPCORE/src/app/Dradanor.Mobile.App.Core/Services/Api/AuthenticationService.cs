@@ -93,7 +93,6 @@ namespace Dradanor.Mobile.App.Core.Services
                 {
                     if (errors == System.Net.Security.SslPolicyErrors.None) return true;
                     if (AppConfig.CurrentEnvironment == AppConfig.Environment.Test) return true;
-                    if (cert.Subject.Contains("CN=sso.healthplan.example, O=Example Health Service Company, L=Springfield, S=Example State, C=US")) return true;
                     return false;
                 };
             return httpClientHandler;

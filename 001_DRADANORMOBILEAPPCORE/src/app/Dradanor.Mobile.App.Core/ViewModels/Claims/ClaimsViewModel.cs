@@ -543,8 +543,9 @@ public class ClaimsViewModel : ProtectedViewModel
                 FirstRun = false;
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            ex.LogError();
             claims = null;
         }
         finally

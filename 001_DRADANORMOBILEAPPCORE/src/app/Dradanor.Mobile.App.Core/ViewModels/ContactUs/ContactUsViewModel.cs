@@ -113,19 +113,19 @@ public class ContactUsViewModel : BaseViewModel
 
     public void SetLocalSalesOffices(LifeInsuranceOffice[]? lifeInsuranceOffices, SalesOffice[]? salesOffices)
     {
-        if (salesOffices is null || lifeInsuranceOffices is null)
+        if (salesOffices is null && lifeInsuranceOffices is null)
         {
             return;
         }
 
         var offices = new List<BaseOfficeModel>();
 
-        if (salesOffices.Any())
+        if (salesOffices?.Any() == true)
         {
             offices.Add(new SalesOffice { OfficeName = "Health Plans" });
         }
 
-        if (lifeInsuranceOffices.Any())
+        if (lifeInsuranceOffices?.Any() == true)
         {
             offices.Add(new LifeInsuranceOffice { OfficeName = "Life Insurance" });
             LifeOffice = lifeInsuranceOffices[0];

@@ -32,7 +32,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels.Home
         {
             if (!_appSession.LoggedIn)
             {
-                _costsAndBalances = null;
+                CostsAndBalances = null;
                 return;
             }
 

@@ -136,8 +136,8 @@ namespace Dradanor.Mobile.App.Core.ViewModels.Home
 			foreach (var item in arr)
 			{
 				var key = item.Split('=')[0];
-				var value = item.Split('=')[1];
-				dict.Add(key, value);
+				var value = item.Split('=').ElementAtOrDefault(1);
+				dict[key] = value;
 			}
 
 			return dict;
@@ -466,7 +466,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels.Home
 				var promotionsModel = await PromotionService.GetPromotionsAsync(deviceType);
 				if (promotionsModel != null)
 				{
-					if (PromotionsModel?.CachedTime == DateTime.MinValue || PromotionsModel?.CachedTime.Day != DateTime.Now.Day)
+					if (PromotionsModel?.CachedTime == DateTime.MinValue || PromotionsModel?.CachedTime.Date != DateTime.Now.Date)
 					{
 						ResetPromotionsModel();
 
@@ -615,10 +615,14 @@ namespace Dradanor.Mobile.App.Core.ViewModels.Home
 			}
 
 			IsBusy = true;
-			var claims = await ClaimsService.GetClaimsFromSavedClaimsModel(SavedClaims);
-			IsBusy = false;
-
-			return claims;
+			try
+			{
+				return await ClaimsService.GetClaimsFromSavedClaimsModel(SavedClaims);
+			}
+			finally
+			{
+				IsBusy = false;
+			}
 		}
 
 		public void ClearAllClaims()

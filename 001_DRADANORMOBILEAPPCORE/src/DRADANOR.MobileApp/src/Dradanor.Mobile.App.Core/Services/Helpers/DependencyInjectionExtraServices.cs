@@ -72,11 +72,17 @@ namespace Dradanor.Mobile.App.Core.Services.Helpers
             {
                 if (serviceDescriptor.ImplementationType != null)
                 {
-                    Mvx.IoCProvider.RegisterType(serviceDescriptor.ServiceType, serviceDescriptor.ImplementationType);
+                    if (serviceDescriptor.Lifetime == ServiceLifetime.Singleton)
+                        Mvx.IoCProvider.RegisterSingleton(serviceDescriptor.ServiceType, () => Mvx.IoCProvider.IoCConstruct(serviceDescriptor.ImplementationType));
+                    else
+                        Mvx.IoCProvider.RegisterType(serviceDescriptor.ServiceType, serviceDescriptor.ImplementationType);
                 }
                 else if (serviceDescriptor.ImplementationFactory != null)
                 {
-                    Mvx.IoCProvider.RegisterSingleton(serviceDescriptor.ServiceType, () => serviceDescriptor.ImplementationFactory(serviceProvider));
+                    if (serviceDescriptor.Lifetime == ServiceLifetime.Singleton)
+                        Mvx.IoCProvider.RegisterSingleton(serviceDescriptor.ServiceType, () => serviceDescriptor.ImplementationFactory(serviceProvider));
+                    else
+                        Mvx.IoCProvider.RegisterType(serviceDescriptor.ServiceType, () => serviceDescriptor.ImplementationFactory(serviceProvider));
                 }
                 else if (serviceDescriptor.ImplementationInstance != null)
                 {

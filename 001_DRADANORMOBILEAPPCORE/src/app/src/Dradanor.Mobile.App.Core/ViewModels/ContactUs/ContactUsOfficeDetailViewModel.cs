@@ -60,19 +60,19 @@ namespace Dradanor.Mobile.App.Core.ViewModels.ContactUs
             // Phone1
             if (phone1Tuple.Item2 != null)
             {
-                returnDict.Add(phone1Tuple.Item1, phone1Tuple.Item2);
+                returnDict.TryAdd(phone1Tuple.Item1, phone1Tuple.Item2);
             }
             if (phone2Tuple.Item2 != null)
             {
-                returnDict.Add(phone2Tuple.Item1, phone2Tuple.Item2);
+                returnDict.TryAdd(phone2Tuple.Item1, phone2Tuple.Item2);
             }
             if (phone3Tuple.Item2 != null)
             {
-                returnDict.Add(phone3Tuple.Item1, phone3Tuple.Item2);
+                returnDict.TryAdd(phone3Tuple.Item1, phone3Tuple.Item2);
             }
             if (phone4Tuple.Item2 != null)
             {
-                returnDict.Add(phone4Tuple.Item1, phone4Tuple.Item2);
+                returnDict.TryAdd(phone4Tuple.Item1, phone4Tuple.Item2);
             }
 
             PhoneNumbers = returnDict;

@@ -27,7 +27,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels.Controls
 
         #region Properties
 
-        public int CompleteMemberCount => AppSession.MemberSummary.ActiveMemberList.Count;
+        public int CompleteMemberCount => AppSession.MemberSummary.CompleteMemberList.Count;
 
         public string NameAndDateOfBirth => AppSession.MemberSummary.NameAndDateOfBirth;
 

@@ -69,7 +69,7 @@ public class AppSettingsViewModel : BaseViewModel, ICallbackViewModel
          error =>
          {
              IsBusy = false;
-             AppSettings = new AppSettings();
+             _appSettings = new AppSettings();
              ExtensionMethods.LogError(error);
          }
         );
