@@ -19,11 +19,6 @@ namespace Dradanor.Mobile.App.Tests
 
             Device.Up();
             Device.Pick("left_drawer", 2);
-            if (location == null)
-            {
-                Device.Tap("Do Not Enable");
-            }
-
             return Device.Screen();
         }
 
@@ -53,7 +48,7 @@ namespace Dradanor.Mobile.App.Tests
         [InlineData("30.45,-91.15", null, null, "#ProviderSearch_SearchQueryError \"Please enter a valid search query.\"")]
         public void SearchIsRefusedWithItsMessage(string location, string place, string query, string message)
         {
-            OpenFindADoctor(false, location);
+            Assert.DoesNotContain("dialog: \"Location Services\"", OpenFindADoctor(false, location));
             if (place != null)
             {
                 Device.Type("ProviderSearch_Location", place);

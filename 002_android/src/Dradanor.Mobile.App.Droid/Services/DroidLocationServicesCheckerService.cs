@@ -1,5 +1,6 @@
+using Android.Content;
+using Android.Locations;
 using Dradanor.Mobile.App.Core.Services.Location;
-using Microsoft.Maui.Devices.Sensors;
 
 namespace Dradanor.Mobile.App.Droid.Services
 {
@@ -12,7 +13,8 @@ namespace Dradanor.Mobile.App.Droid.Services
 
         public override bool AreLocationServicesEnabled()
         {
-            return Geolocation.GetLastKnownLocationAsync().GetAwaiter().GetResult() != null;
+            var locationManager = (LocationManager)Android.App.Application.Context.GetSystemService(Context.LocationService);
+            return locationManager.IsProviderEnabled(LocationManager.GpsProvider) || locationManager.IsProviderEnabled(LocationManager.NetworkProvider);
         }
     }
 }

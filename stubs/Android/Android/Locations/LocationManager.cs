@@ -7,6 +7,10 @@ namespace Android.Locations
 {
     public class LocationManager : Java.Lang.Object
     {
+        public const string GpsProvider = "gps";
+
+        public const string NetworkProvider = "network";
+
         private static readonly string[] Providers = { "gps", "network", "passive" };
 
         private readonly List<ILocationListener> _listeners = new List<ILocationListener>();
