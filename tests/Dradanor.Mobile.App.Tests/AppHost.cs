@@ -43,5 +43,22 @@ namespace Dradanor.Mobile.App.Tests
             Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(Application.Context).Edit().PutBoolean("TermsAndConditions", termsAccepted).Apply();
             Device.StartActivity(Device.FindLauncherActivity(app));
         }
+
+        // Runs the steps on a server of their own, which they may stop to cut the network.
+        public static async Task OnOwnServer(Func<WebApplication, Task> steps)
+        {
+            var server = await DradanorServer.StartAsync();
+            var shared = Environment.GetEnvironmentVariable("DRADANOR_SERVER");
+            try
+            {
+                Environment.SetEnvironmentVariable("DRADANOR_SERVER", DradanorServer.RootAddress(server));
+                await steps(server);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("DRADANOR_SERVER", shared);
+                await server.StopAsync();
+            }
+        }
     }
 }

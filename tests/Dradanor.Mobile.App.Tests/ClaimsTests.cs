@@ -93,6 +93,30 @@ namespace Dradanor.Mobile.App.Tests
             Assert.Contains("toast: \"You currently have no Saved Claims\"", Device.Screen());
         }
 
+        [Fact]
+        public Task SavedClaimsSayWhenTheyCannotBeLoaded() => AppHost.OnOwnServer(async server =>
+        {
+            OpenClaims();
+            Device.Tap("item_favorite_button", 9);
+            Device.Tap("Ok");
+            await server.StopAsync();
+            Device.ChooseMenuItem("Saved Claims");
+            Assert.Contains("#count_text \"Your saved claims could not be loaded. Please try again.\"", Device.Screen());
+        });
+
+        [Fact]
+        public void DatePickerOpenWhileTheScreenIsRecreatedClosesAndOpensAgain()
+        {
+            OpenClaims();
+            Device.ChooseMenuItem("Filter");
+            Device.Tap("claims_viewBeginningDate");
+            Device.Run(() => Device.CurrentActivity.Recreate());
+            Assert.DoesNotContain("#datePicker", Device.Screen());
+            Device.ChooseMenuItem("Filter");
+            Device.Tap("claims_viewBeginningDate");
+            Assert.Contains("#datePicker", Device.Screen());
+        }
+
         // Days from today typed into a date picker; the start and end dates the filter then shows, as years back and days on.
         [Theory]
         [InlineData("claims_viewBeginningDate", 3650, 0, 0, 0, 1)]

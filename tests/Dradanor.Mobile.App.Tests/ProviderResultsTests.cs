@@ -73,6 +73,21 @@ namespace Dradanor.Mobile.App.Tests
             Assert.Contains("#providerresults_count \"Showing 1 to 50 of 53\"", screen);
         }
 
+        [Fact]
+        public Task AboutShowsTheDoctorWhenItsSealCannotBeLoaded() => AppHost.OnOwnServer(async server =>
+        {
+            FindDoctorTests.OpenFindADoctor(true, null);
+            Device.Type("ProviderSearch_Location", "Baton Rouge");
+            Device.Type("ProviderSearch_SearchInput", "Cardiology");
+            Device.Tap("ProviderSearch_Button");
+            Device.Pick("providerresults_list", 0);
+            await server.StopAsync();
+            Device.Tap("providerdetail_about");
+            var about = Device.Screen();
+            Assert.Contains("TextView #about_school \"LSU School of Medicine\"", about);
+            Assert.DoesNotContain("#about_bluedistinction <bitmap", about);
+        });
+
         // Refine → Filter, then a facet and one of its values.
         private static void Refine(int facet, int value)
         {

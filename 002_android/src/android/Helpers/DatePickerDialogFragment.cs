@@ -15,6 +15,10 @@ namespace Dradanor.Mobile.App.Droid.Helpers
         private DateTime _minDateTime;
         private DateTime _maxDateTime;
 
+        public DatePickerDialogFragment()
+        {
+        }
+
         public DatePickerDialogFragment(Context context, DateTime date, DatePickerDialog.IOnDateSetListener listener)
         {
             _context = context;
@@ -35,6 +39,12 @@ namespace Dradanor.Mobile.App.Droid.Helpers
 
 		public override Dialog OnCreateDialog(Bundle savedState)
 		{
+            if (_listener == null)
+            {
+                Dismiss();
+                return base.OnCreateDialog(savedState);
+            }
+
             var dpd = new DatePickerDialog(_context, _listener, _date.Year, _date.Month - 1, _date.Day);
             dpd.DatePicker.DescendantFocusability = Android.Views.DescendantFocusability.BlockDescendants;
             var minDate = _maxDateTime.ToUnixTimestamp();

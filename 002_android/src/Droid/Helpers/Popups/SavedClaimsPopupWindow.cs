@@ -131,6 +131,13 @@ public class SavedClaimsPopupWindow : BasePopupWindow
         Claims = result;
         Context.RunOnUiThread(() =>
         {
+            if (Claims?.ClaimGroups == null)
+            {
+                _progressBar.Visibility = ViewStates.Gone;
+                _countText.Text = "Your saved claims could not be loaded. Please try again.";
+                return;
+            }
+
             _adapter = new SavedClaimsAdapter(Context, Claims.ClaimGroups.OrderByDescending(k => k?.Claims?.Min(t => (DateTime?)t.ServiceDate)).ToList());
             _listView.Adapter = _adapter;
             _progressBar.Visibility = ViewStates.Gone;

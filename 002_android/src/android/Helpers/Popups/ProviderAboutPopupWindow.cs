@@ -5,6 +5,7 @@ using Android.Widget;
 using Dradanor.Mobile.App.Core.Models.Providers;
 using MvvmCross;
 using Dradanor.Mobile.App.Core.ApplicationObjects;
+using Dradanor.Mobile.App.Core.Interfaces;
 using System;
 using Android.Content.Res;
 using Android.Text;
@@ -17,7 +18,7 @@ namespace Dradanor.Mobile.App.Droid.Helpers.Popups
 		{
 		}
         
-		public void Show(View container, ProviderModel provider)
+		public async void Show(View container, ProviderModel provider)
 		{
             if (IsShowing)
                 return;
@@ -67,21 +68,25 @@ namespace Dradanor.Mobile.App.Droid.Helpers.Popups
                 {
                     if (!string.IsNullOrEmpty(c)) {
                         var url = appConfig.ProviderSealsUrl + c;
-                        bitmaps[i] = GetImageBitmapFromUrl(url);
+                        bitmaps[i] = await GetImageBitmapFromUrl(url);
                         i++;
                     }
                 }
                 
                 //Combine bitmap array into Single Image
-				var dest = Bitmap.CreateBitmap(bitmaps[0].Width * 2, (bitmaps[0].Height * 2), Bitmap.Config.Argb8888);
-				var cs = new Canvas(dest);
-				var paint = new Paint();
-                for (var j = 0; j < bitmaps.Length; j++)
+                var first = Array.Find(bitmaps, b => b != null);
+                if (first != null)
                 {
-                    if (bitmaps[j] != null)
-                        cs.DrawBitmap(bitmaps[j], bitmaps[j].Width * (j % 2), bitmaps[j].Height * ( j / 2), paint);
+                    var dest = Bitmap.CreateBitmap(first.Width * 2, first.Height * Math.Max(2, (bitmaps.Length + 1) / 2), Bitmap.Config.Argb8888);
+                    var cs = new Canvas(dest);
+                    var paint = new Paint();
+                    for (var j = 0; j < bitmaps.Length; j++)
+                    {
+                        if (bitmaps[j] != null)
+                            cs.DrawBitmap(bitmaps[j], bitmaps[j].Width * (j % 2), bitmaps[j].Height * ( j / 2), paint);
+                    }
+                    bluedistinctions.SetImageBitmap(dest);
                 }
-                bluedistinctions.SetImageBitmap(dest);
                
             }
 
@@ -94,17 +99,21 @@ namespace Dradanor.Mobile.App.Droid.Helpers.Popups
 			IsShowing = true;
 		}
 
-        private Bitmap GetImageBitmapFromUrl(string url)
+        private async Task<Bitmap> GetImageBitmapFromUrl(string url)
 		{
 			Bitmap imageBitmap = null;
 
-			using (var webClient = new System.Net.WebClient())
+			try
 			{
-				var imageBytes = webClient.DownloadData(url);
+				var imageBytes = await Mvx.IoCProvider.Resolve<IHttpClientService>().GetByteArrayAsync(url);
 				if (imageBytes != null && imageBytes.Length > 0)
 				{
 					imageBitmap = BitmapFactory.DecodeByteArray(imageBytes, 0, imageBytes.Length);
 				}
+			}
+			catch (Exception ex)
+			{
+				ex.LogError(url);
 			}
 
 			return imageBitmap;
