@@ -20,7 +20,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Benefits
 {
     public class BenefitsFragment : Fragment, ExpandableListView.IOnChildClickListener
     {
-        private readonly BenefitsView _parent;
+        private BenefitsView _parent;
         private LinearLayout _loadingLayout;
         private List<BenefitsCategory> _benefits { get; set; }
         private readonly MvxSubscriptionToken _token;
@@ -30,12 +30,25 @@ namespace Dradanor.Mobile.App.Droid.Views.Benefits
         private ExpandableListView _listView;
         private readonly IMvxMessenger _messenger;
 
+        public BenefitsFragment() : this(BenefitType.Medical, null)
+        {
+        }
+
         public BenefitsFragment(BenefitType type,BenefitsView parent)
         {
             _parent = parent;
             Type = type;
+            Arguments = new Bundle();
+            Arguments.PutString(nameof(Type), type.ToString());
             _messenger = Mvx.IoCProvider.Resolve<IMvxMessenger>();
             _token = _messenger.SubscribeOnMainThread<BenefitsLoadedMessage>(HandleBenefitsLoadedMessage);
+        }
+
+        public override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            _parent ??= ParentFragment as BenefitsView;
+            Type = Enum.Parse<BenefitType>(Arguments.GetString(nameof(Type)));
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -81,7 +94,10 @@ namespace Dradanor.Mobile.App.Droid.Views.Benefits
         public async Task ReloadFragment()
         {
             IsLoaded = false;
-            _loadingLayout.Visibility = ViewStates.Visible;
+            if (_loadingLayout != null)
+            {
+                _loadingLayout.Visibility = ViewStates.Visible;
+            }
             if (_benefits != null && _benefits.Any())
             {
                 SetBenefits(new List<BenefitsCategory>()); //clear list

@@ -53,6 +53,8 @@ namespace AndroidX.Fragment.App
 
         public FragmentManager ChildFragmentManager => _childFragmentManager ??= new FragmentManager(Activity, this);
 
+        public Fragment ParentFragment => Manager?.Parent;
+
         public FragmentManager ParentFragmentManager => Manager ?? throw new InvalidOperationException($"Fragment {GetType().Name} not associated with a fragment manager.");
 
         internal FragmentManager Manager { get; set; }

@@ -27,6 +27,8 @@ namespace AndroidX.Fragment.App
 
         internal FragmentActivity Activity => _parent?.Activity ?? _activity;
 
+        internal Fragment Parent => _parent;
+
         // A child manager's fragments go no further than their parent (and only to Created until it has a view).
         internal int HostState => _parent == null ? _hostState : _parent.View == null ? Math.Min(_parent.State, Fragment.Created) : _parent.State;
 

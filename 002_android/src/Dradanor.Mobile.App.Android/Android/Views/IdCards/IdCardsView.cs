@@ -68,10 +68,10 @@ namespace Dradanor.Mobile.App.Droid.Views.IdCards
                 idCardWrapper.Visibility = ViewStates.Visible;
 
                 var frontImageView = _view.FindViewById<ImageView>(Resource.Id.idcardfront);
-                var frontImage = Android.Graphics.BitmapFactory.DecodeByteArray(ViewModel.ActiveMember.FrontImage, 0, ViewModel.ActiveMember.FrontImage.Length);
+                var frontImage = ViewModel.ActiveMember.FrontImage == null ? null : Android.Graphics.BitmapFactory.DecodeByteArray(ViewModel.ActiveMember.FrontImage, 0, ViewModel.ActiveMember.FrontImage.Length);
                 frontImageView.SetImageBitmap(frontImage);
                 var backImageView = _view.FindViewById<ImageView>(Resource.Id.idcardback);
-                var backImage = Android.Graphics.BitmapFactory.DecodeByteArray(ViewModel.ActiveMember.BackImage, 0, ViewModel.ActiveMember.BackImage.Length);
+                var backImage = ViewModel.ActiveMember.BackImage == null ? null : Android.Graphics.BitmapFactory.DecodeByteArray(ViewModel.ActiveMember.BackImage, 0, ViewModel.ActiveMember.BackImage.Length);
                 backImageView.SetImageBitmap(backImage);
 
                 _view.FindViewById<LinearLayout>(Resource.Id.technicalerrorwrapper).Visibility = ViewStates.Invisible;

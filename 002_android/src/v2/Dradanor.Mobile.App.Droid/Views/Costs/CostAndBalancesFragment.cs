@@ -26,7 +26,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Costs
 	public class CostAndBalancesFragment : MvxProtectedFragment
 	{
 		private readonly string _identifier;
-		private readonly CostsAndBalancesView _parent;
+		private CostsAndBalancesView _parent;
 
 		private LinearLayout _loadingLayout;
 		private readonly MvxSubscriptionToken _token;
@@ -65,17 +65,30 @@ namespace Dradanor.Mobile.App.Droid.Views.Costs
 
 		public BenefitType Type { get; set; }
 
+		public CostAndBalancesFragment() : this(BenefitType.Medical, null)
+		{
+		}
+
 		public CostAndBalancesFragment(BenefitType type, CostsAndBalancesView parent)
 		{
 			_identifier = Guid.NewGuid().ToString();
 			RetainInstance = false;
 			_parent = parent;
 			Type = type;
+			Arguments = new Bundle();
+			Arguments.PutString(nameof(Type), type.ToString());
 			_callNum = 2;
 			_messenger = Mvx.IoCProvider.Resolve<IMvxMessenger>();
 			_token = _messenger.SubscribeOnMainThread<CostAndBalancesLoadedMessage>(HandleBenefitsLoadedMessage);
 			_clickedCategories = new List<string>();
 			ScreenName = "Cost and Balances Fragment";
+		}
+
+		public override void OnCreate(Bundle savedInstanceState)
+		{
+			base.OnCreate(savedInstanceState);
+			_parent ??= ParentFragment as CostsAndBalancesView;
+			Type = Enum.Parse<BenefitType>(Arguments.GetString(nameof(Type)));
 		}
 
 		public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -191,6 +204,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Costs
 			}
 
 			_listView.SetAdapter(_adapter);
+			_listView.GroupClick -= _listView_GroupClick;
 			_listView.GroupClick += _listView_GroupClick;
 			_adapter.NotifyDataSetChanged();
 		}
