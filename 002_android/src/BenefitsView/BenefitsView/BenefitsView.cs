@@ -28,6 +28,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Benefits
         private BenefitsPagerAdapter _pagerAdapter;
         private Button _inquiryButton;
         private BenefitType _currentBenefitType;
+        private IDisposable _propertyChangedToken;
         public BenefitsViewModel BenefitsViewModel => ViewModel as BenefitsViewModel;
 
         public override string Title => "Benefits";
@@ -78,7 +79,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Benefits
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             base.OnCreateView(inflater, container, savedInstanceState);
-            BenefitsViewModel.WeakSubscribe(PropertyChanged);
+            _propertyChangedToken = BenefitsViewModel.WeakSubscribe(PropertyChanged);
             if (BenefitsViewModel.HasActiveCoverage)
             {
                 _view = this.BindingInflate(Resource.Layout.benefits_view, null);

@@ -29,14 +29,21 @@ namespace Android.Widget
 
         internal Drawable Background { get; private set; }
 
+        public event EventHandler DismissEvent;
+
         public void ShowAtLocation(View parent, GravityFlags gravity, int x, int y) => Show(parent);
 
         public void ShowAsDropDown(View anchor) => Show(anchor);
 
         public void Dismiss()
         {
+            var wasShowing = IsShowing;
             IsShowing = false;
             WindowStack.Remove(this);
+            if (wasShowing)
+            {
+                DismissEvent?.Invoke(this, EventArgs.Empty);
+            }
         }
 
         public void SetBackgroundDrawable(Drawable background) => Background = background;

@@ -34,6 +34,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Claims
         private MvxListView _listView;
         private ClaimGroupResultsAdapter _adapter;
         private SavedClaimsPopupWindow _favoritesWindow;
+        private IDisposable _propertyChangedToken;
 
         private ClaimGroupViewModel _viewModel;		//	Private member data for the ViewModel and public getter
 
@@ -62,7 +63,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Claims
             SupportActionBar.SetHomeButtonEnabled(true);
 
             // Subscribe to view model property changes
-            this.ViewModel.WeakSubscribe(PropertyChanged);
+            _propertyChangedToken = this.ViewModel.WeakSubscribe(PropertyChanged);
         }
 
         protected override void OnResume()

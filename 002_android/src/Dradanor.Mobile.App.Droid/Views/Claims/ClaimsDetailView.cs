@@ -26,6 +26,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Claims
         TextView hidetext;
         TextView hidetext1;
         RelativeLayout hidetext2;
+        private IDisposable _propertyChangedToken;
 
         private ClaimsDetailViewModel _viewModel;       //  Private member data for the ViewModel and public getter
 
@@ -47,7 +48,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Claims
             SupportActionBar.SetHomeButtonEnabled(true);
 
             // Subscribe to any changes in Claim Details
-            this.ViewModel.WeakSubscribe(PropertyChanged);
+            _propertyChangedToken = this.ViewModel.WeakSubscribe(PropertyChanged);
         }
 
         protected async override void OnResume()
@@ -125,7 +126,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Claims
 
                 buttonLaunchTermsAndConditions.Click += delegate
                 {
-                    builder.Hide();
+                    builder.Dismiss();
                     builder = null;
                     ShowTerms();
                 };

@@ -30,7 +30,7 @@ public class TierInfoPopupWindow : BasePopupWindow
         //TIER ONE
         var sectionIntroOneText = window.FindViewById<TextView>(Resource.Id.introOneTextView);
         _spannableString = new SpannableString("Enhanced Tier 1 ($) In network preferred: For Precision Blue members only! Visits to PCP and Specialist providers in this tier will have the lowest copayment and you’ll get the most out of your benefits.Always choose Enhanced Tier 1 providers when you can in the Precision Blue network.Certain restrictions apply for Enhanced Tier 1.\n");
-        _spannableString.SetSpan(new StyleSpan(TypefaceStyle.Bold), 0, 40, SpanTypes.ExclusiveExclusive);
+        _spannableString.SetSpan(new StyleSpan(TypefaceStyle.Bold), 0, 41, SpanTypes.ExclusiveExclusive);
         sectionIntroOneText.TextFormatted = _spannableString;
 
         //TIER TWO

@@ -30,7 +30,7 @@ namespace Dradanor.Mobile.App.Droid.Helpers.Popups
 			{
 				var intent = new Intent(Android.Provider.Settings.ActionWirelessSettings);
 				Context.StartActivity(intent);
-				negativeAction?.Invoke();
+				positiveAction?.Invoke();
 				Hide();
 			});
 

@@ -36,6 +36,7 @@ namespace Dradanor.Mobile.App.Droid.Helpers.Popups
             _pw = new PopupWindow(window, size.X, size.Y, true);
             _pw.OutsideTouchable = true;
             _pw.SetBackgroundDrawable(new BitmapDrawable());
+            _pw.DismissEvent += (sender, args) => IsVisible = false;
             _pw.ShowAtLocation(container, GravityFlags.Center, 0, 0);
 
             IsVisible = true;

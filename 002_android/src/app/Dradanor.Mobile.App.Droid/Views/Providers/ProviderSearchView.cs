@@ -77,7 +77,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Providers
             _tierInfo.Visibility = ViewStates.Gone;
             _tier1Text = _view.FindViewById<TextView>(DradanorResources.Id.ProviderSearch_Tier1Text);
             _spannableString = new SpannableString("Enhanced Tier 1 ($) In network preferred: For Precision Blue members only! Visits to PCP and Specialist providers in this tier will have the lowest copayment and you’ll get the most out of your benefits.Always choose Enhanced Tier 1 providers when you can in the Precision Blue network.Certain restrictions apply for Enhanced Tier 1.\n");
-            _spannableString.SetSpan(new StyleSpan(TypefaceStyle.Bold), 0, 40, 0);
+            _spannableString.SetSpan(new StyleSpan(TypefaceStyle.Bold), 0, 41, 0);
             _tier1Text.TextFormatted = _spannableString;
             _tier1Text.SetTextColor(Color.Black);
             _tier2Text = _view.FindViewById<TextView>(DradanorResources.Id.ProviderSearch_Tier2Text);
@@ -306,7 +306,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Providers
                 var suggestionResult = await ViewModel.PerformSuggestedSearch(ViewModel.SearchQuery);
                 suggestionResult?.RemoveAll(a => a.ProviderType == "spellcorrection");
                 var adapter = new AutoCompleteProviderSearchAdapter(this.Context,
-                    suggestionResult.Select(a => a.ToString()).ToList());
+                    suggestionResult?.Select(a => a.ToString()).ToList() ?? new List<string>());
                 _autoCompleteSearch.Adapter = adapter;
                 _autoCompleteSearch.SetHeight(120);
             }

@@ -17,6 +17,7 @@ namespace Dradanor.Mobile.App.Droid.Views.SecureInquiry
     public class SecureInquiryFragment : MvxProtectedFragment
     {
         private SecureInquiryFragmentViewModel _viewModel;
+        private IDisposable _propertyChangedToken;
         public new SecureInquiryFragmentViewModel ViewModel
         {
             get => _viewModel ?? (_viewModel = base.ViewModel as SecureInquiryFragmentViewModel);
@@ -36,7 +37,7 @@ namespace Dradanor.Mobile.App.Droid.Views.SecureInquiry
             var sendButton = view.FindViewById<Button>(Resource.Id.SendInquiryButton);
             sendButton.Click += AnalyticsButtonHandler;
 
-            ViewModel.WeakSubscribe(PropertyChanged);
+            _propertyChangedToken = ViewModel.WeakSubscribe(PropertyChanged);
             ViewModel.Update();
 
             return view;

@@ -54,6 +54,7 @@ namespace Dradanor.Mobile.App.Droid.Views.UrgentCare
         private ILocationServicesCheckerService _locationServiceChecker;
         private LocationManager _locationManager;
         private string _locationProvider;
+        private IDisposable _propertyChangedToken;
 
         public override string Title => ViewModel.Title;
 
@@ -94,7 +95,7 @@ namespace Dradanor.Mobile.App.Droid.Views.UrgentCare
 
             SetupDefaultBindings(inflater);
 
-            ViewModel.WeakSubscribe(async (sender, e) => await PropertyChanged(sender, e));
+            _propertyChangedToken = ViewModel.WeakSubscribe(async (sender, e) => await PropertyChanged(sender, e));
 
             return view;
         }
@@ -148,8 +149,8 @@ namespace Dradanor.Mobile.App.Droid.Views.UrgentCare
                 {
                     _isLoading = true;
                     ViewModel.IsFirstRun = false;
-                    await ViewModel.LoadMore();
                     _progress.Visibility = ViewStates.Visible;
+                    await ViewModel.LoadMore();
                 }
             };
         }
@@ -285,7 +286,7 @@ namespace Dradanor.Mobile.App.Droid.Views.UrgentCare
 
         private void ShowFilterDialog()
         {
-            if (_filterDialog == null)
+            if (_filterDialog == null || !_filterDialog.IsShowing)
             {
                 _filterDialog = new Dialog(Activity);
                 _filterDialog.RequestWindowFeature(1);
@@ -344,7 +345,7 @@ namespace Dradanor.Mobile.App.Droid.Views.UrgentCare
 
         private void PopulateMap()
         {
-            if (ViewModel.SearchResults == null || !ViewModel.SearchResults.Result.Results.Any())
+            if (_map == null || ViewModel.SearchResults == null || !ViewModel.SearchResults.Result.Results.Any())
             {
                 return;
             }
@@ -361,7 +362,7 @@ namespace Dradanor.Mobile.App.Droid.Views.UrgentCare
                     _builder.Include(tempMarker.Position);
                 }
             }
-            _firstRun = true;
+            _firstRun = _providerMarkerMap.Count > 0;
             _map.SetOnCameraMoveListener(this);
             _map.InfoWindowClick -= MapOnInfoWindowClick;
             _map.InfoWindowClick += MapOnInfoWindowClick;

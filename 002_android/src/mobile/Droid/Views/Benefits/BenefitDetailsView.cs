@@ -20,6 +20,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Benefits {
         public BenefitDetailsViewModel ViewModel => _viewModel ?? (_viewModel = base.ViewModel as BenefitDetailsViewModel);
         
         private WebView _webView;
+        private IDisposable _propertyChangedToken;
         
         public BenefitDetailsView() {
             ScreenName = "Benefit Details View";
@@ -37,7 +38,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Benefits {
             bindingSet.Bind(this).For(p => p.Title).To(vm => vm.BenefitDetails.Description);
             bindingSet.Apply();
 
-            ViewModel.WeakSubscribe(PropertyChanged);
+            _propertyChangedToken = ViewModel.WeakSubscribe(PropertyChanged);
             await ViewModel.Update();
         }
 
@@ -79,7 +80,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Benefits {
 
                 _webView.Settings.JavaScriptEnabled = true;
                 _webView.Settings.AllowFileAccess = false;
-                _webView.LoadData(args, "text/html", "UTF-8");
+                _webView.LoadDataWithBaseURL(null, args, "text/html", "UTF-8", null);
             } else {
                 _webView.LoadDataWithBaseURL(null, htmlFormatter.FormatHtmlForWebView(ViewModel.BenefitDetails.Text), "text/html", "UTF-8", null);
             }

@@ -44,6 +44,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Claims {
         private bool                         _claimsFiterIsVisible = true;
         private SavedClaimsPopupWindow _favoritesWindow;
         private ClaimsViewModel _viewModel;
+        private IDisposable _propertyChangedToken;
         public ClaimsViewModel ViewModel => _viewModel ?? (_viewModel = base.ViewModel as ClaimsViewModel);
         public override string Title => "My Claims";
         
@@ -103,7 +104,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Claims {
                 _listView.Adapter = _adapter;
             }
             
-            ViewModel.WeakSubscribe(PropertyChanged);
+            _propertyChangedToken = ViewModel.WeakSubscribe(PropertyChanged);
 
             return _view;
         }
@@ -307,7 +308,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Claims {
                     alert.SetView(alertView);
                     alert.SetCancelable(false);
                     alertTermsBtn.Click += (sender, args) => {
-                        alert.Hide();
+                        alert.Dismiss();
                         alert = null;
                         ShowTerms(item);
                     };

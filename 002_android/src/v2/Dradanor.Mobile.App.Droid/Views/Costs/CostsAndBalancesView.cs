@@ -31,6 +31,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Costs
 		private View _view;
 		private ViewPager _costAndBalancesPager;
 		private CostAndBalancesPagerAdapter _pagerAdapter;
+		private IDisposable _propertyChangedToken;
 		private CostsAndBalancesViewModel _viewModel;
 		public new CostsAndBalancesViewModel ViewModel => _viewModel ?? (_viewModel = base.ViewModel as CostsAndBalancesViewModel);
 
@@ -60,7 +61,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Costs
 		{
 			ExtensionMethods.LogInfo("CB View CreateView: " + _identifier);
 			var ignored = base.OnCreateView(inflater, container, savedInstanceState);
-			ViewModel.WeakSubscribe(PropertyChanged);
+			_propertyChangedToken = ViewModel.WeakSubscribe(PropertyChanged);
 
 			if (ViewModel.AppSession.ActiveMember == null || !ViewModel.AppSession.ActiveMember.HasActiveCoverage)
 			{
