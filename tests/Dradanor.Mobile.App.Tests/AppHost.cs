@@ -47,14 +47,21 @@ namespace Dradanor.Mobile.App.Tests
         }
 
         // Runs the steps against a server stand-in of their own, whose data they may change.
-        public static async Task OnOwnServer(Action<ServerData> steps)
+        public static Task OnOwnServer(Action<ServerData> steps) => OnOwnServer(server =>
+        {
+            steps(server.Services.GetRequiredService<ServerData>());
+            return Task.CompletedTask;
+        });
+
+        // Runs the steps on a server of their own, which they may stop to cut the network.
+        public static async Task OnOwnServer(Func<WebApplication, Task> steps)
         {
             var server = await DradanorServer.StartAsync();
             var shared = Environment.GetEnvironmentVariable("DRADANOR_SERVER");
             try
             {
                 Environment.SetEnvironmentVariable("DRADANOR_SERVER", DradanorServer.RootAddress(server));
-                steps(server.Services.GetRequiredService<ServerData>());
+                await steps(server);
             }
             finally
             {
