@@ -11,7 +11,7 @@ namespace Android.Locations
 
         public const string NetworkProvider = "network";
 
-        private static readonly string[] Providers = { "gps", "network", "passive" };
+        private static readonly string[] Providers = { GpsProvider, NetworkProvider, "passive" };
 
         private readonly List<ILocationListener> _listeners = new List<ILocationListener>();
 
@@ -23,7 +23,7 @@ namespace Android.Locations
 
         public bool IsProviderEnabled(string provider) => Providers.Contains(provider);
 
-        public string GetBestProvider(Criteria criteria, bool enabledOnly) => criteria.Accuracy == Accuracy.Fine ? "gps" : "network";
+        public string GetBestProvider(Criteria criteria, bool enabledOnly) => criteria.Accuracy == Accuracy.Fine ? GpsProvider : NetworkProvider;
 
         public Location GetLastKnownLocation(string provider) => Fix(provider);
 
