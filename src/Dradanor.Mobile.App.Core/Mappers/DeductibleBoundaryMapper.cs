@@ -27,7 +27,7 @@ namespace Dradanor.Mobile.App.Core.Mappers
             if (response.FamilyDeductibleCollection != null)
             {
                 var dList = 
-                    from x in response.FamilyDeductibleCollection.Where(x => x.BenefitType.Equals(type)).OrderByDescending(x => x.DisplayRank).Cast<DeductibleDto>()
+                    from x in response.FamilyDeductibleCollection.Where(x => x.BenefitType.Equals(type)).OrderByDescending(x => x.DisplayRank)
                         select MapToDeductibleModel(x);
                 deductiblesList.AddRange(dList);
             }
@@ -37,14 +37,13 @@ namespace Dradanor.Mobile.App.Core.Mappers
 
         private DeductibleModel MapToDeductibleModel(DeductibleDto deductibleDto)
         {
-            var deductibleModel = new DeductibleModel
+            return new DeductibleModel
             {
                 Description = deductibleDto.Description,
                 Maximum = (float?)deductibleDto.Maximum,
                 Remaining = deductibleDto.Remaining != null ? (float)deductibleDto.Remaining : 0,
                 MemberView = new MemberModel {Name = deductibleDto.Name}
             };
-            return deductibleModel;
         }
     }
 }

@@ -41,7 +41,7 @@ namespace Dradanor.Mobile.App.Core.Mappers.Provider
                 sortColumn = SortColumn.ProviderName;
             }
 
-            var pagedQuery = new PagedSearchQuery
+            return new PagedSearchQuery
             {
                 PageNumber = searchParameters.PageNum,
                 PageSize = searchParameters.PageSize,
@@ -60,8 +60,6 @@ namespace Dradanor.Mobile.App.Core.Mappers.Provider
                 SortOrder = sortOrder,
                 SortColumn = sortColumn
             };
-
-            return pagedQuery;
         }
 
         private Dictionary<string, string> AddTiers(ProviderSearchModel searchParameters)

@@ -15,8 +15,8 @@ public class BenefitDetailsRequestModel : IBaseRequest
 
     public ParameterList Parameters()
     {
-        ParameterList obj = ParameterList.Create("benefitsSummaryType", SummaryType);
-        obj.Add("productComponentPrefix", ProductPrefix);
-        return obj;
+        ParameterList parameterList = ParameterList.Create("benefitsSummaryType", SummaryType);
+        parameterList.Add("productComponentPrefix", ProductPrefix);
+        return parameterList;
     }
 }

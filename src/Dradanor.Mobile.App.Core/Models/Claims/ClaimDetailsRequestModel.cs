@@ -23,10 +23,10 @@ public class ClaimDetailsRequestModel : IBaseRequest
 
 	public ParameterList Parameters()
 	{
-		ParameterList obj = ParameterList.Create("ClaimIdentifier", ClaimIdentifier);
-		obj.Add("ClaimSequenceNumber", ClaimSequenceNumber);
-		obj.Add("ApplicationId", "AccessBlue");
-		obj.Add("SubscriberIdentifier", _app.MemberSummary?.ContractIdentifier);
-		return obj;
+		ParameterList parameterList = ParameterList.Create("ClaimIdentifier", ClaimIdentifier);
+		parameterList.Add("ClaimSequenceNumber", ClaimSequenceNumber);
+		parameterList.Add("ApplicationId", "AccessBlue");
+		parameterList.Add("SubscriberIdentifier", _app.MemberSummary?.ContractIdentifier);
+		return parameterList;
 	}
 }

@@ -10,8 +10,8 @@ public class ClaimProviderRequestModel
 
     public ParameterList Parameters()
     {
-        ParameterList obj = ParameterList.Create("ContractIdentifier", ContractIdentifier);
-        obj.Add("MemberCode", MemberCode);
-        return obj;
+        ParameterList parameterList = ParameterList.Create("ContractIdentifier", ContractIdentifier);
+        parameterList.Add("MemberCode", MemberCode);
+        return parameterList;
     }
 }
