@@ -12,15 +12,15 @@ namespace Dradanor.Mobile.App.Core.Factories
         public async Task<T> HandleResponse<T>(HttpResponseMessage response)
         {
             T retValue = default(T);
-            var responseAsString = response.Content;
+            var content = response.Content;
 
-            if ( responseAsString != null)
+            if ( content != null)
             {
-                var stuff = await responseAsString.ReadAsStringAsync();
+                var responseText = await content.ReadAsStringAsync();
 
                 if (response.IsSuccessStatusCode)
                 {
-                    retValue = JsonSerializer.Deserialize<T>(stuff);
+                    retValue = JsonSerializer.Deserialize<T>(responseText);
                 }
                 else
                 {

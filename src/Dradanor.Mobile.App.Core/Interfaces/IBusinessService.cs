@@ -2,7 +2,7 @@ namespace Dradanor.Mobile.App.Core.Interfaces
 {
     public interface IBusinessService
     {
-        string PasswordLength(string password);
+        string LimitPasswordLength(string password);
         bool ValidateDomainIsDradanor(object validationObject);
     }
 }

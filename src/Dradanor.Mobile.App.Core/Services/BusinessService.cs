@@ -9,11 +9,11 @@ namespace Dradanor.Mobile.App.Core.Services
     public class BusinessService : IBusinessService
     {
         const int PasswordPolicyLength = 15;
-        static readonly string pattern1 = @"^((http(s)?:\/\/)?((www|uat|uatwebapi|sit|ssotest|sso|findcare)\.)?)?healthplan\.example(\/.*)?$";
-        static readonly string pattern2 = @"^((http(s)?:\/\/)?((uat|uat-stable)\.)?)?healthplan\.partnernetwork\.example(\/.*)?$";
-        static readonly string pattern3 = @"^((http(s)?:\/\/)?(www\.carenetwork\.example))(\/.*)?$";
+        static readonly string dradanorDomainPattern = @"^((http(s)?:\/\/)?((www|uat|uatwebapi|sit|ssotest|sso|findcare)\.)?)?healthplan\.example(\/.*)?$";
+        static readonly string partnerNetworkDomainPattern = @"^((http(s)?:\/\/)?((uat|uat-stable)\.)?)?healthplan\.partnernetwork\.example(\/.*)?$";
+        static readonly string careNetworkDomainPattern = @"^((http(s)?:\/\/)?(www\.carenetwork\.example))(\/.*)?$";
 
-        public string PasswordLength(string password)
+        public string LimitPasswordLength(string password)
         {
             if(string.IsNullOrEmpty(password) || password.Length <= PasswordPolicyLength)
             {
@@ -43,7 +43,7 @@ namespace Dradanor.Mobile.App.Core.Services
                     target = string.Empty;
                     break;
             }
-            return Regex.IsMatch(target, pattern1) || Regex.IsMatch(target, pattern2) || Regex.IsMatch(target, pattern3);
+            return Regex.IsMatch(target, dradanorDomainPattern) || Regex.IsMatch(target, partnerNetworkDomainPattern) || Regex.IsMatch(target, careNetworkDomainPattern);
         }
     }
 }

@@ -67,8 +67,6 @@ namespace Dradanor.Mobile.App.Core.Services
 
         public async Task<T> GetAsync<T>(string url, bool bAddHeaders = true, CancellationToken cancellationToken = default)
         {
-            T result = default(T);
-          
             HttpResponseMessage response = null;
             if(bAddHeaders)
             {
@@ -91,8 +89,7 @@ namespace Dradanor.Mobile.App.Core.Services
 #pragma warning disable CA1031 // Do not catch general exception types
                 try
                 {
-                    result = JsonSerializer.Deserialize<T>(streamData);
-                    return result;
+                    return JsonSerializer.Deserialize<T>(streamData);
                 }
                 catch (Exception ex)
                 {

@@ -25,8 +25,7 @@ namespace Dradanor.Mobile.App.Core.Services.CostAndBalances
         {
             try
             {
-                var CostService = await _costsServiceBoundaryAdapter.GetCostsAsync(requestModel);
-                successAction(CostService);
+                successAction(await _costsServiceBoundaryAdapter.GetCostsAsync(requestModel));
             }
             catch (Exception e)
             {

@@ -59,9 +59,7 @@ namespace Dradanor.Mobile.App.Core.Services.IdCard
 
         public async Task<IdCardValidContractsModel> GetContractsWithValidIdCards()
         {
-            var model = await _httpClientService.PostAsync<IdCardValidContractsModel>(IdCardValidContractUri.CreateUrl(), null);
-            
-            return model;
+            return await _httpClientService.PostAsync<IdCardValidContractsModel>(IdCardValidContractUri.CreateUrl(), null);
         }
 
         public void ClearAllIdCards()

@@ -16,7 +16,7 @@ public class GeoCodeService : BaseService, IGeoCodeService
 
     public async Task<GeoCodeResultModel> GetAddress(string address)
     {
-        var uri = AppConfig.GoogleGeocodeUriBase + "maps/api/geocode/json?address=" + GeoCodeService.EncodeString(address) + "&key=YOUR_GOOGLE_MAPS_API_KEY&sensor=false";
+        var uri = AppConfig.GoogleGeocodeUriBase + "maps/api/geocode/json?address=" + EncodeString(address) + "&key=YOUR_GOOGLE_MAPS_API_KEY&sensor=false";
         return await _httpClientService.GetAsync<GeoCodeResultModel>(uri, true);
     }
 

@@ -23,15 +23,12 @@ public class ProviderSearchService : BaseDataService, IProviderSearchService
 
     public async Task<ICollection<ProviderNetworkModel>> GetProviderNetworksAsync()
     {
-        ICollection<ProviderNetworkModel> result;
         var cachedNetworks = _localDataService.GetCollectionData<ICollection<ProviderNetworkModel>>(Filename, false);
         if (cachedNetworks == null)
             cachedNetworks = await _publicProxy.AllProviderNetworksAsync();
 
-        result = cachedNetworks;
-
-        _localDataService.WriteData(Filename, result);
-        return result;
+        _localDataService.WriteData(Filename, cachedNetworks);
+        return cachedNetworks;
     }
 
     public async Task<IEnumerable<SuggestionResultItem>> SuggestedSearchAsync(string search)

@@ -31,12 +31,12 @@ public class AppSettingsService : IAppSettingsService
     {
         var settings = Mvx.IoCProvider.Resolve<AppConfig>();
 
-        var _appSettings = _localDataService.GetData<AppSettings>(AppSettings.FileName, true);
-        if (_appSettings == null)
-            _appSettings = new AppSettings();
+        var appSettings = _localDataService.GetData<AppSettings>(AppSettings.FileName, true);
+        if (appSettings == null)
+            appSettings = new AppSettings();
 
-        settings.SettingsModel = _appSettings;
-        successAction.Invoke(_appSettings);
+        settings.SettingsModel = appSettings;
+        successAction.Invoke(appSettings);
 
     }
 

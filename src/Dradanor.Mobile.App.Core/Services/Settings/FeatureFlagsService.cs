@@ -26,9 +26,7 @@ public class FeatureFlagsService : IFeatureFlagsService
 
         var settings = Mvx.IoCProvider.Resolve<AppConfig>();
 
-        var BaseUrl = AppConfig.BusinessServiceUriBase;
-
-        var url = $"{BaseUrl}{FeatureFlagBase}{flagType}";
+        var url = $"{AppConfig.BusinessServiceUriBase}{FeatureFlagBase}{flagType}";
 
         try
         {
