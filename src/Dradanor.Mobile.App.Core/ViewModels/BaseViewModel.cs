@@ -65,8 +65,8 @@ namespace Dradanor.Mobile.App.Core.ViewModels
             {typeof(FormsViewModel), Section.Forms},
         };
 
-        protected readonly IMvxNavigationService jp;
-        protected IMvxNavigationService NavigationService => jp;
+        protected readonly IMvxNavigationService _navigationService;
+        protected IMvxNavigationService NavigationService => _navigationService;
         protected readonly IFeatureFlagsService? _featureFlagsService;
         protected FeatureFlag? _subrogationFeatureFlag;
 
@@ -89,7 +89,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels
             _aggregateService = aggregateService.ThrowIfNull(nameof(aggregateService));
             _appConfig = MvvmCross.Mvx.IoCProvider.Resolve<AppConfig>();
             _subrogationFeatureFlag = _appConfig.SubrogationFeatureFlag;
-            jp = navigationService;
+            _navigationService = navigationService;
             AppSession = appSession;
             _webAuth = webAuth;
             ContractChangeViewModel = MvvmCross.Mvx.IoCProvider.IoCConstruct<ContractChangeViewModel>();
@@ -126,11 +126,11 @@ namespace Dradanor.Mobile.App.Core.ViewModels
                 AppSession.Nonlinkeduser = true;
                 if ((DeviceInfo.Idiom == DeviceIdiom.Phone))
                 {
-                    await jp.Navigate<HomeViewModel>();
+                    await _navigationService.Navigate<HomeViewModel>();
                 }
                 else
                 {
-                    await jp.Navigate<HomeDashboardViewModel>();
+                    await _navigationService.Navigate<HomeDashboardViewModel>();
                 }
             }
             else
@@ -301,7 +301,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels
                         ClearCacheOnLogout = AppSession.LoggedIn
                     };
 
-                    await jp.Navigate<SimpleWebViewModel, SimpleWebViewModelObject>(model);
+                    await _navigationService.Navigate<SimpleWebViewModel, SimpleWebViewModelObject>(model);
 
                 }
             }
@@ -561,7 +561,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels
             {
                 case Section.Home:
                     var bundle = new MvxBundle(new Dictionary<string, string>() { { "NavigationMode", "ClearStack" } });
-                    await jp.Navigate<HomeViewModel>(bundle);
+                    await _navigationService.Navigate<HomeViewModel>(bundle);
                     break;
                 case Section.FindDoctor:
                     await ShowViewModelIfServiceAvailable<ProviderSearchViewModel>(ServiceAvailability.ServiceType.Provider);
@@ -585,7 +585,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels
                     await ShowViewModelIfServiceAvailable<UrgentCareViewModel>(ServiceAvailability.ServiceType.UrgentCare);
                     break;
                 case Section.Settings:
-                    await jp.Navigate<AppSettingsViewModel>();
+                    await _navigationService.Navigate<AppSettingsViewModel>();
                     break;
                 case Section.Login:
                     if (!IsLoginServiceAvailable())
@@ -602,11 +602,11 @@ namespace Dradanor.Mobile.App.Core.ViewModels
 
                     break;
                 case Section.User:
-                    await jp.Navigate<AccountViewModel>();
+                    await _navigationService.Navigate<AccountViewModel>();
                     break;
 
                 case Section.Faq:
-                    await jp.Navigate<FaqDashboardViewModel>();
+                    await _navigationService.Navigate<FaqDashboardViewModel>();
                     break;
                 case Section.Help:
                     await Browser.OpenAsync(await _appConfig.AppHelpUrl());
@@ -653,7 +653,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels
 
         public async Task DoClose()
         {
-            await jp.Close(this);
+            await _navigationService.Close(this);
         }
 
         public async Task DoInjuryorIllnessCommand()
@@ -681,11 +681,11 @@ namespace Dradanor.Mobile.App.Core.ViewModels
             {
                 if (param == null)
                 {
-                    await jp.Navigate<T>();
+                    await _navigationService.Navigate<T>();
                 }
                 else
                 {
-                    await jp.Navigate<T, TParam>((TParam)param);
+                    await _navigationService.Navigate<T, TParam>((TParam)param);
                 }
 
             }
@@ -723,7 +723,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels
                     }
                     else
                     {
-                        await jp.Navigate<T>();
+                        await _navigationService.Navigate<T>();
                     }
 
                     return;
@@ -732,11 +732,11 @@ namespace Dradanor.Mobile.App.Core.ViewModels
 
                 if (AppSession.LoggedIn || ServiceAvailability.ServiceType.ContactUs.Equals(type))
                 {
-                    await jp.Navigate<T>();
+                    await _navigationService.Navigate<T>();
                 }
                 else if (ServiceAvailability.ServiceType.Forms.Equals(type) || ServiceAvailability.ServiceType.UrgentCare.Equals(type))
                 {
-                    await jp.Navigate<T>();
+                    await _navigationService.Navigate<T>();
                 }
             }
             else
@@ -868,7 +868,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels
 
         public async Task DoHome()
         {
-            await jp.Navigate<MainViewModel>();
+            await _navigationService.Navigate<MainViewModel>();
         }
 
         private MvxAsyncCommand _accountCommand;
@@ -877,7 +877,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels
 
         public async Task DoAccount()
         {
-            await jp.Navigate<AccountViewModel>();
+            await _navigationService.Navigate<AccountViewModel>();
         }
 
         public async Task DoContactUs()
@@ -887,12 +887,12 @@ namespace Dradanor.Mobile.App.Core.ViewModels
 
         public async Task DoFaq()
         {
-            await jp.Navigate<FaqViewModel>();
+            await _navigationService.Navigate<FaqViewModel>();
         }
 
         public async Task DoSettings()
         {
-            await jp.Navigate<AppSettingsViewModel>();
+            await _navigationService.Navigate<AppSettingsViewModel>();
         }
 
         public async Task DoGetQuote()
@@ -912,7 +912,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels
 
         public async Task DoActivateAccount()
         {
-            await jp.Navigate<SimpleWebViewModel, SimpleWebViewModelObject>(new SimpleWebViewModelObject()
+            await _navigationService.Navigate<SimpleWebViewModel, SimpleWebViewModelObject>(new SimpleWebViewModelObject()
             {
                 Url = "https://www.healthplan.example/AccountManagement/Registration/RegistrationMain.aspx",
                 Title = "Register",
@@ -935,12 +935,12 @@ namespace Dradanor.Mobile.App.Core.ViewModels
 
         public async Task GoToGroupClaims()
         {
-            await jp.Navigate<ClaimGroupViewModel>();
+            await _navigationService.Navigate<ClaimGroupViewModel>();
         }
 
         public async Task ShowOptionsMenu()
         {
-            await jp.Navigate<OptionsMenuViewModel>();
+            await _navigationService.Navigate<OptionsMenuViewModel>();
         }
         #endregion
     }

@@ -159,8 +159,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels.Providers
         {
             get
             {
-                var toReturn = $"Page {(SearchParameters.PageNum != 0 ? SearchParameters.PageNum : 1)}";
-                return toReturn;
+                return $"Page {(SearchParameters.PageNum != 0 ? SearchParameters.PageNum : 1)}";
             }
         }
 
@@ -359,7 +358,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels.Providers
         public void ShowProviderDetail(ProviderModel provider)
         {
           var serialized = JsonSerializer.Serialize(provider);
-            _ = jp.Navigate<ProviderDetailViewModel, ProviderModel>(provider);
+            _ = _navigationService.Navigate<ProviderDetailViewModel, ProviderModel>(provider);
         }
 
         MvxCommand<FacetModel> _refinementSelectedCommand;
