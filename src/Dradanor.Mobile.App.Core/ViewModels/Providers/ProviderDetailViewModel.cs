@@ -71,7 +71,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels.Providers
 
         public void SaveDoctor(){
             SavedProviderViewModel.SaveDoctor(Provider);
-            Provider.SavedDoctor = Provider.SavedDoctor ? false : true;
+            Provider.SavedDoctor = !Provider.SavedDoctor;
             IsSaved = Provider.SavedDoctor;
             GetSavedDoctors();
         }

@@ -230,7 +230,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels.UrgentCare
                     IsBusy = false;
                     ProviderNetworks = networks.ToList();
 
-                    ProviderNetworks.Insert(0, new ProviderNetworkModel { Category = 0, Name = "Select a Network" , Prefix = null, ShortName = string.Empty});
+                    ProviderNetworks.Insert(0, new ProviderNetworkModel { Category = ProviderNetworkCategory.None, Name = "Select a Network" , Prefix = null, ShortName = string.Empty});
 
                     if (AppSession.LoggedIn && AppSession.MemberSummary != null && ProviderNetworks != null && ProviderNetworks.Any())
                     {

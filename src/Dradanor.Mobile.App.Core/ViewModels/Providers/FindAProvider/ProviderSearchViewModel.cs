@@ -161,7 +161,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels.Providers
                         if (AppSession.LoggedIn && AppSession.MemberSummary is not null)
                             if (ProviderNetworks is not null && ProviderNetworks.Count > 0)
                             {
-                                var net = ProviderNetworks?.FirstOrDefault((ProviderNetworkModel t) => t.PrefixList.Any((string x) => x.Contains(AppSession.MemberSummary.ContractPrefix)));
+                                var net = ProviderNetworks?.FirstOrDefault(t => t.PrefixList.Any(x => x.Contains(AppSession.MemberSummary.ContractPrefix)));
                                 if (net is not null)
                                     ProviderNetwork = net;
                             }
