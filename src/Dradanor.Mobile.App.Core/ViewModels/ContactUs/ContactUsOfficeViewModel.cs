@@ -42,7 +42,7 @@ public class ContactUsOfficeViewModel : BaseViewModel, IMvxViewModel<OfficeType>
     {
         IsBusy = true;
 
-        var bMessagePublished = false;
+        var loaded = false;
 
         try
         {
@@ -54,7 +54,7 @@ public class ContactUsOfficeViewModel : BaseViewModel, IMvxViewModel<OfficeType>
 
                 BuildOffices(contact);
 
-                bMessagePublished = true;
+                loaded = true;
             }
         }
         catch (Exception ex)
@@ -63,7 +63,7 @@ public class ContactUsOfficeViewModel : BaseViewModel, IMvxViewModel<OfficeType>
         }
         finally
         {
-            var msg = new DataLoadedMessage(this, bMessagePublished);
+            var msg = new DataLoadedMessage(this, loaded);
             Mvx.IoCProvider.Resolve<IMvxMessenger>().Publish(msg);
 
             IsBusy = false;

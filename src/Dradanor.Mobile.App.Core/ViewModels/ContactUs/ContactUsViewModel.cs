@@ -55,7 +55,7 @@ public class ContactUsViewModel : BaseViewModel
     {
         IsBusy = true;
 
-        var bMessagePublished = false;
+        var loaded = false;
 
         try
         {
@@ -68,7 +68,7 @@ public class ContactUsViewModel : BaseViewModel
                 SetupContacts(contact);
                 await GetLocalOffices();
 
-                bMessagePublished = true;
+                loaded = true;
             }
         }
         catch (Exception e)
@@ -77,7 +77,7 @@ public class ContactUsViewModel : BaseViewModel
         }
         finally
         {
-            Messenger.Publish(new DataLoadedMessage(this, bMessagePublished));
+            Messenger.Publish(new DataLoadedMessage(this, loaded));
 
             IsBusy = false;
         }

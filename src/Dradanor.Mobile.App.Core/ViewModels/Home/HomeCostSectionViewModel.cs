@@ -49,7 +49,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels.Home
             }, error =>
             {
                 error.LogError();
-                Mvx.IoCProvider.Resolve<IMvxMessenger>().Publish(new CostAndBalancesLoadedMessage(this, BenefitType.Medical, (List<CostDisplayModel>)null, error));
+                Mvx.IoCProvider.Resolve<IMvxMessenger>().Publish(new CostAndBalancesLoadedMessage(this, BenefitType.Medical, null, error));
             });
         }
 

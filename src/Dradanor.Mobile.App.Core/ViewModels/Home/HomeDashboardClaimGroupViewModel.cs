@@ -89,13 +89,12 @@ namespace Dradanor.Mobile.App.Core.ViewModels.Home
             IsBusy = true;
             try
             {
-                var claimDetails = await _claimsService.GetClaimDetails(new ClaimDetailsRequestModel
+                return await _claimsService.GetClaimDetails(new ClaimDetailsRequestModel
                 {
                     ClaimIdentifier = claim.ClaimIdentifier,
                     ClaimSequenceNumber = claim.ClaimSequenceNumber,
                     ApplicationId = "AccessBlue"
                 });
-                return claimDetails;
             }
             catch (Exception)
             {

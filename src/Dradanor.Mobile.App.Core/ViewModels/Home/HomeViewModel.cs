@@ -486,7 +486,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels.Home
 							var existingPromotion = PromotionsModel
 								.Promotions.FirstOrDefault(x => x.Id == promotion.Id);
 
-							var hasDifference = PromotionsModel
+							var sameImagePromotion = PromotionsModel
 								.Promotions.FirstOrDefault(x => x.Id == promotion.Id && x.ImageUrl == promotion.ImageUrl);
 
 							// If existing promotion is null, we've found a new promo and we can add it
@@ -495,9 +495,9 @@ namespace Dradanor.Mobile.App.Core.ViewModels.Home
 								PromotionsModel.Promotions.Add(promotion);
 							}
 							// Otherwise, if there is an existing promo with the same image url, we replace it and keep the loaded image data
-							else if (hasDifference != null)
+							else if (sameImagePromotion != null)
 							{
-								var index = PromotionsModel.Promotions.IndexOf(hasDifference);
+								var index = PromotionsModel.Promotions.IndexOf(sameImagePromotion);
 								var data = PromotionsModel.Promotions[index].ImageData;
 
 								PromotionsModel.Promotions[index] = promotion;
