@@ -121,7 +121,7 @@ public class AccountViewModel : ProtectedViewModel
         try
         {
             GetMemberSummaryEventHandler -= GetMemberSummary;
-            var result = await _authenticationService.GetMemberSummary(_activeContract.Number, !int.TryParse(AppSession.ActiveMember?.MemberCode, out var memberCode) ? null : memberCode);
+            var result = await _authenticationService.GetMemberSummary(_activeContract.Number, int.TryParse(AppSession.ActiveMember?.MemberCode, out var memberCode) ? memberCode : null);
             await MainThread.InvokeOnMainThreadAsync(() => OnMemberSummarySuccess(result));
         }
         catch (Exception ex)
