@@ -72,8 +72,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Benefits
 
         private BenefitsFragment CreateBenefitsFragment(BenefitType type)
         {
-            var benefitsFragment = new BenefitsFragment(type, this);
-            return benefitsFragment;
+            return new BenefitsFragment(type, this);
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)

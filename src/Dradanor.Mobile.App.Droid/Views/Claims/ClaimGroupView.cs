@@ -231,26 +231,25 @@ namespace Dradanor.Mobile.App.Droid.Views.Claims
 
             public Claim GetClaimItem(int position)
             {
-                var raw = GetRawItem(position);
-                return raw as Claim;
+                return GetRawItem(position) as Claim;
             }
 
             public override View GetView(int position, View convertView, ViewGroup parent)
             {
                 var claim = GetClaimItem(position);
 
-                var bl = base.GetView(position, convertView, parent);
+                var view = base.GetView(position, convertView, parent);
                 if (convertView == null)
                 {		//	do once
                     // Setup button click listeners in list item
-                    bl.FindViewById<LinearLayout>(Resource.Id.layout_item).Click += delegate (object sender, System.EventArgs args)
+                    view.FindViewById<LinearLayout>(Resource.Id.layout_item).Click += delegate (object sender, System.EventArgs args)
                     {
                         if (((View)sender).Tag is MvxJavaContainer<int> container)
                         {
                             ((ClaimGroupView)_context).OnListItemSelected(GetClaimItem(container.Object));
                         }
                     };
-                    bl.FindViewById<Button>(Resource.Id.button_savedicon).Click += delegate (object sender, System.EventArgs args)
+                    view.FindViewById<Button>(Resource.Id.button_savedicon).Click += delegate (object sender, System.EventArgs args)
                     {
                         if (((View)sender).Tag is MvxJavaContainer<int> container)
                         {
@@ -259,17 +258,17 @@ namespace Dradanor.Mobile.App.Droid.Views.Claims
                     };
                 }
                 // Tag the click targets with the item position
-                bl.FindViewById<LinearLayout>(Resource.Id.layout_item).Tag = new MvxJavaContainer<int>(position);
-                bl.FindViewById<Button>(Resource.Id.button_savedicon).Tag = new MvxJavaContainer<int>(position);
+                view.FindViewById<LinearLayout>(Resource.Id.layout_item).Tag = new MvxJavaContainer<int>(position);
+                view.FindViewById<Button>(Resource.Id.button_savedicon).Tag = new MvxJavaContainer<int>(position);
 
                 //  Set status icon images
                 if (claim != null)
                 {
-                    var statusImage = bl.FindViewById<ImageView>(Resource.Id.ivStatusIcon);
+                    var statusImage = view.FindViewById<ImageView>(Resource.Id.ivStatusIcon);
                     statusImage.SetImageResource(claim.Status == "Completed" ? Resource.Drawable.icon_check : Resource.Drawable.icon_progress);
                 }
 
-                return bl;
+                return view;
             }
         }
     }

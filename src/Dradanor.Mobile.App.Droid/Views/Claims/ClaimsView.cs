@@ -381,8 +381,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Claims {
         }
 
         protected override View GetBindableView(View convertView, object dataContext, ViewGroup parent, int templateId) {
-            var view = base.GetBindableView(convertView, dataContext, parent, Resource.Layout.claims_item);
-            return view;
+            return base.GetBindableView(convertView, dataContext, parent, Resource.Layout.claims_item);
         }
 
         public ClaimGroup GetClaimItem(int position) {

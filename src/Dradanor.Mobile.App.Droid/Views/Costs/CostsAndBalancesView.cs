@@ -60,7 +60,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Costs
 		public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
 		{
 			ExtensionMethods.LogInfo("CB View CreateView: " + _identifier);
-			var ignored = base.OnCreateView(inflater, container, savedInstanceState);
+			base.OnCreateView(inflater, container, savedInstanceState);
 			_propertyChangedToken = ViewModel.WeakSubscribe(PropertyChanged);
 
 			if (ViewModel.AppSession.ActiveMember == null || !ViewModel.AppSession.ActiveMember.HasActiveCoverage)
@@ -154,7 +154,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Costs
 		{
 			private readonly Fragment[] _fragments;
 
-			public CostAndBalancesPagerAdapter(FragmentManager fm, params Fragment[] fragments) : base(fm, 0)
+			public CostAndBalancesPagerAdapter(FragmentManager fm, params Fragment[] fragments) : base(fm, FragmentPagerAdapter.BehaviorSetUserVisibleHint)
 			{
 				_fragments = fragments;
 			}
