@@ -119,7 +119,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Providers
                 if (focus != null)
                 {
                     var inputMethodManager = (InputMethodManager)Activity.GetSystemService(Android.Content.Context.InputMethodService);
-                    inputMethodManager.HideSoftInputFromWindow(focus.WindowToken, 0);
+                    inputMethodManager.HideSoftInputFromWindow(focus.WindowToken, HideSoftInputFlags.None);
                 }
 
                 if (!ViewModel.IsValid())
@@ -322,7 +322,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Providers
             if (focus != null)
             {
                 var inputMethodManager = (InputMethodManager)Activity.GetSystemService(Android.Content.Context.InputMethodService);
-                inputMethodManager.HideSoftInputFromWindow(focus.WindowToken, 0);
+                inputMethodManager.HideSoftInputFromWindow(focus.WindowToken, HideSoftInputFlags.None);
             }
         }
 
@@ -426,7 +426,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Providers
             if (focus != null)
             {
                 var inputMethodManager = (InputMethodManager)Activity.GetSystemService(Android.Content.Context.InputMethodService);
-                inputMethodManager.HideSoftInputFromWindow(focus.WindowToken, 0);
+                inputMethodManager.HideSoftInputFromWindow(focus.WindowToken, HideSoftInputFlags.None);
             }
 
             if (!ViewModel.IsValid())
