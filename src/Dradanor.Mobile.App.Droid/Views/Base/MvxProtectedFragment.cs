@@ -37,9 +37,9 @@ namespace Dradanor.Mobile.App.Droid.Views.Base
             base.OnCreate(savedInstanceState);
         }
 
-        public void HandleLoggedInMessage(LoggedInMessage sender)
+        public void HandleLoggedInMessage(LoggedInMessage message)
         {
-            if (!sender.LoggedIn && sender.Sender.GetType() == typeof(ProtectedViewModel))
+            if (!message.LoggedIn && message.Sender.GetType() == typeof(ProtectedViewModel))
             {
                 GoHome();
             }
@@ -71,8 +71,8 @@ namespace Dradanor.Mobile.App.Droid.Views.Base
 
             base.OnResume();
 
-            var isLoggedIn = IsLoggedIn ? "Logged In" : "Not Logged in so go home";
-            isLoggedIn.LogInfo();
+            var loginStatus = IsLoggedIn ? "Logged In" : "Not Logged in so go home";
+            loginStatus.LogInfo();
 
             if (!IsLoggedIn)
             {

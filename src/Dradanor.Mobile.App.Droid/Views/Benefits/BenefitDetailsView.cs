@@ -76,11 +76,11 @@ namespace Dradanor.Mobile.App.Droid.Views.Benefits {
             var htmlFormatter = Mvx.IoCProvider.Resolve<IHtmlFormatterService>();
             if (ViewModel.Request.ProductPrefix == "TEMP") {
                 var docUrl   = AppConfig.CurrentEnvironment == AppConfig.Environment.Prod ? ViewModel.BenefitDetails.Text.Replace("test.", "www.") : ViewModel.BenefitDetails.Text;
-                var args     = $"<iframe src='https://docs.google.com/viewer?url={Uri.EscapeDataString(docUrl ?? string.Empty)}&embedded=true' width='100%' height='100%' style='border: none;'></iframe>";
+                var html     = $"<iframe src='https://docs.google.com/viewer?url={Uri.EscapeDataString(docUrl ?? string.Empty)}&embedded=true' width='100%' height='100%' style='border: none;'></iframe>";
 
                 _webView.Settings.JavaScriptEnabled = true;
                 _webView.Settings.AllowFileAccess = false;
-                _webView.LoadDataWithBaseURL(null, args, "text/html", "UTF-8", null);
+                _webView.LoadDataWithBaseURL(null, html, "text/html", "UTF-8", null);
             } else {
                 _webView.LoadDataWithBaseURL(null, htmlFormatter.FormatHtmlForWebView(ViewModel.BenefitDetails.Text), "text/html", "UTF-8", null);
             }

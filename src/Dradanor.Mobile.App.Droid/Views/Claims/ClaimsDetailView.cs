@@ -23,9 +23,9 @@ namespace Dradanor.Mobile.App.Droid.Views.Claims
 
     public class ClaimsDetailView : ProtectedView
     {
-        TextView hidetext;
-        TextView hidetext1;
-        RelativeLayout hidetext2;
+        TextView _memberResponsibilityText;
+        TextView _claimAmountText;
+        RelativeLayout _estimatedLayout;
         private IDisposable _propertyChangedToken;
 
         private ClaimsDetailViewModel _viewModel;       //  Private member data for the ViewModel and public getter
@@ -68,12 +68,12 @@ namespace Dradanor.Mobile.App.Droid.Views.Claims
             {
               if (ViewModel.ClaimDetails?.TypeOfService.ToLower()=="pharmacy")
                 {
-                    hidetext = (TextView)this.FindViewById(Resource.Id.txtmemeberresponsibilityest);
-                    hidetext1 = (TextView)this.FindViewById(Resource.Id.claim_amount);
-                    hidetext2 = (RelativeLayout)this.FindViewById(Resource.Id.estimated_layout_id);
-                    hidetext.Visibility = ViewStates.Gone;
-                    hidetext1.Visibility = ViewStates.Gone;
-                    hidetext2.Visibility = ViewStates.Gone;
+                    _memberResponsibilityText = (TextView)this.FindViewById(Resource.Id.txtmemeberresponsibilityest);
+                    _claimAmountText = (TextView)this.FindViewById(Resource.Id.claim_amount);
+                    _estimatedLayout = (RelativeLayout)this.FindViewById(Resource.Id.estimated_layout_id);
+                    _memberResponsibilityText.Visibility = ViewStates.Gone;
+                    _claimAmountText.Visibility = ViewStates.Gone;
+                    _estimatedLayout.Visibility = ViewStates.Gone;
                 }
             }
 

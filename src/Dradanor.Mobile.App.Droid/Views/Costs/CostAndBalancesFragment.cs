@@ -79,7 +79,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Costs
 			Arguments.PutString(nameof(Type), type.ToString());
 			_callNum = 2;
 			_messenger = Mvx.IoCProvider.Resolve<IMvxMessenger>();
-			_token = _messenger.SubscribeOnMainThread<CostAndBalancesLoadedMessage>(HandleBenefitsLoadedMessage);
+			_token = _messenger.SubscribeOnMainThread<CostAndBalancesLoadedMessage>(HandleCostAndBalancesLoadedMessage);
 			_clickedCategories = new List<string>();
 			ScreenName = "Cost and Balances Fragment";
 		}
@@ -134,7 +134,7 @@ namespace Dradanor.Mobile.App.Droid.Views.Costs
 
 		#endregion
 
-		private void HandleBenefitsLoadedMessage(CostAndBalancesLoadedMessage obj)
+		private void HandleCostAndBalancesLoadedMessage(CostAndBalancesLoadedMessage obj)
 		{
 			if (obj.Sender.GetType() != typeof(CostsAndBalancesViewModel) || obj.Type != Type) return;
 

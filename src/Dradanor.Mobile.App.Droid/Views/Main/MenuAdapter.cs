@@ -69,21 +69,21 @@ namespace Dradanor.Mobile.App.Droid.Views.Main
             if (!(GetRawItem(position) is MenuViewModel menuModel))
                 return view;
 
-            if (menuModel is LinkMenuViewModel modernView)
+            if (menuModel is LinkMenuViewModel linkMenu)
             {
-                var viewModel = new MenuViewHolder
+                var holder = new MenuViewHolder
                 {
                     Name  = view.FindViewById<TextView>(Resource.Id.menu_text),
                     Image = view.FindViewById<ImageView>(Resource.Id.menu_image)
                 };
 
-                view.Tag = new MvxJavaContainer<MenuViewHolder>(viewModel);
+                view.Tag = new MvxJavaContainer<MenuViewHolder>(holder);
 
-                if (!viewModel.IsValid())
+                if (!holder.IsValid())
                     return view;
 
-                viewModel.Image.SetImageResource(GetImage(modernView.Section));
-                viewModel.Name.SetTextColor(GetTextColor(modernView.Section));
+                holder.Image.SetImageResource(GetImage(linkMenu.Section));
+                holder.Name.SetTextColor(GetTextColor(linkMenu.Section));
             }
             return view;
         }

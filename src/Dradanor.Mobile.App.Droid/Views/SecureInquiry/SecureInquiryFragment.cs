@@ -51,10 +51,10 @@ namespace Dradanor.Mobile.App.Droid.Views.SecureInquiry
             var builder = new AlertDialog.Builder(Activity);
             builder.SetMessage("Your Secure Inquiry has been received. We will respond in " + (ViewModel.EmailResponse ? "1-2" : "7-10") + " business days.")
                    .SetTitle("Thank You")
-                   .SetPositiveButton("OK", Target);
+                   .SetPositiveButton("OK", OnDialogOk);
             builder.Create().Show();
         }
-        private void Target(object sender, DialogClickEventArgs dialogClickEventArgs)
+        private void OnDialogOk(object sender, DialogClickEventArgs dialogClickEventArgs)
         {
             Activity.Finish();
         }

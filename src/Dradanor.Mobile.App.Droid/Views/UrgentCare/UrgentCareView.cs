@@ -303,8 +303,8 @@ namespace Dradanor.Mobile.App.Droid.Views.UrgentCare
                 }
 
                 var planSpinner = _filterDialog.FindViewById<Spinner>(Resource.Id.AlertDialogSpinner);
-                var raDoneButton = _filterDialog.FindViewById<Button>(Resource.Id.AlertDialogButton);
-                raDoneButton.Click += (sender, args) =>
+                var doneButton = _filterDialog.FindViewById<Button>(Resource.Id.AlertDialogButton);
+                doneButton.Click += (sender, args) =>
                 {
                     var planModel = _spinnerAdapter.GetItemAtPosition(planSpinner.SelectedItemPosition);
                     if (planModel == null || string.IsNullOrEmpty(planModel.Name))
