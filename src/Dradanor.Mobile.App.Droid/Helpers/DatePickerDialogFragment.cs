@@ -47,17 +47,17 @@ namespace Dradanor.Mobile.App.Droid.Helpers
 
             var dpd = new DatePickerDialog(_context, _listener, _date.Year, _date.Month - 1, _date.Day);
             dpd.DatePicker.DescendantFocusability = Android.Views.DescendantFocusability.BlockDescendants;
-            var minDate = _maxDateTime.ToUnixTimestamp();
+            var maxDate = _maxDateTime.ToUnixTimestamp();
             var selectedDate = dpd.DatePicker.DateTime.ToUnixTimestamp();
-            var maxDate = _minDateTime.ToUnixTimestamp();
+            var minDate = _minDateTime.ToUnixTimestamp();
 
             ExtensionMethods.LogInfo($"Selected Date: {dpd.DatePicker.DateTime.GetShortDate()}");
-            ExtensionMethods.LogInfo($"MaxDate: {minDate}");
+            ExtensionMethods.LogInfo($"MaxDate: {maxDate}");
             ExtensionMethods.LogInfo($"SelectedDate: {selectedDate}");
-            ExtensionMethods.LogInfo($"MinDate: {maxDate}");
+            ExtensionMethods.LogInfo($"MinDate: {minDate}");
 
-            dpd.DatePicker.MaxDate = minDate;
-            dpd.DatePicker.MinDate = maxDate;
+            dpd.DatePicker.MaxDate = maxDate;
+            dpd.DatePicker.MinDate = minDate;
             return dpd;
 		}
 	}
