@@ -141,11 +141,11 @@ namespace Dradanor.Mobile.App.Droid
 
         protected override IMvxAndroidViewsContainer CreateViewsContainer(Context applicationContext)
         {
-            var viewsContainer = (IMvxViewsContainer)base.CreateViewsContainer(applicationContext);
+            var viewsContainer = base.CreateViewsContainer(applicationContext);
 
-            var viewAssembly = typeof(Core.ViewModels.MainViewModel).GetTypeInfo().Assembly;
+            var viewModelAssembly = typeof(Core.ViewModels.MainViewModel).GetTypeInfo().Assembly;
 
-            var viewModelsDictionary = viewAssembly.CreatableTypes().Where((t) => t.Name.EndsWith("ViewModel")).ToDictionary((t) => t.Name.Remove(t.Name.LastIndexOf("ViewModel", StringComparison.Ordinal)));
+            var viewModelsDictionary = viewModelAssembly.CreatableTypes().Where((t) => t.Name.EndsWith("ViewModel")).ToDictionary((t) => t.Name.Remove(t.Name.LastIndexOf("ViewModel", StringComparison.Ordinal)));
 
             var viewTypesAssembly = typeof(Views.Main.MainView).GetTypeInfo().Assembly;
 
@@ -160,7 +160,7 @@ namespace Dradanor.Mobile.App.Droid
                 viewsContainer.Add(kvPair.Value, viewType);
             }
 
-            return (IMvxAndroidViewsContainer)viewsContainer;
+            return viewsContainer;
         }
 
         void InitializeHeaders()
