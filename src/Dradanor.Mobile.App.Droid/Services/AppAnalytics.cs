@@ -50,13 +50,13 @@ namespace Dradanor.Mobile.App.Droid.Services
                 }
                 else
                 {
-                    var p = new FirebaseBundle();
-                    foreach (var p0 in parameters)
+                    var bundle = new FirebaseBundle();
+                    foreach (var parameter in parameters)
                     {
-                        p.PutString(p0.Key, p0.Value);
+                        bundle.PutString(parameter.Key, parameter.Value);
                     }
 
-                    fa.LogEvent(eventId, p);
+                    fa.LogEvent(eventId, bundle);
                 }
             }
             catch (Exception ex)

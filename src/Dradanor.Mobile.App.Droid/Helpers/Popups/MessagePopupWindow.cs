@@ -49,18 +49,18 @@ namespace Dradanor.Mobile.App.Droid.Helpers.Popups
 
         private SpannableString CreateSpannableString(string text, string link)
 		{
-			var tcs = new SpannableString(text);
+			var spannable = new SpannableString(text);
 
 		    if (string.IsNullOrWhiteSpace(link))
-		        return tcs;
+		        return spannable;
 
             var linkPosition = text.IndexOf(link, StringComparison.Ordinal);
 			if (linkPosition == -1)
-				return tcs;
+				return spannable;
 			
-			var c = new ForegroundColorSpan(new Color(ContextCompat.GetColor(Context, Resource.Color.easiblue)));
-		    tcs.SetSpan(c, linkPosition, linkPosition + link.Length, SpanTypes.ExclusiveExclusive);
-			return tcs;
+			var colorSpan = new ForegroundColorSpan(new Color(ContextCompat.GetColor(Context, Resource.Color.easiblue)));
+		    spannable.SetSpan(colorSpan, linkPosition, linkPosition + link.Length, SpanTypes.ExclusiveExclusive);
+			return spannable;
 		}
 
 		private Point GetSize()
