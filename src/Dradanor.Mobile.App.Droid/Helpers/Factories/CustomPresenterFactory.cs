@@ -59,7 +59,7 @@ public class CustomPresenterFactory
 
     public static T LoadFragment<T>(AndroidX.Fragment.App.Fragment fragment) where T : BaseFragment
     {
-        if (fragment is T is false)
+        if (fragment is not T)
         {
             return Mvx.IoCProvider.IoCConstruct<T>();
         }

@@ -122,13 +122,11 @@ public class SavedClaimsPopupWindow : BasePopupWindow
         var request = new ClaimsRequestModel();
         var appSession = Mvx.IoCProvider.Resolve<AppSession>();
 
-        var list = claims.SavedClaims.Select(item => item.ClaimId).ToList();
-        request.ClaimIdentifiers = list;
+        request.ClaimIdentifiers = claims.SavedClaims.Select(item => item.ClaimId).ToList();
         request.ContractIdentifier = appSession.MemberSummary?.ContractIdentifier;
         request.MemberCode = appSession.ActiveMember?.MemberCode;
 
-        var result = await claimsService.GetClaims(request);
-        Claims = result;
+        Claims = await claimsService.GetClaims(request);
         Context.RunOnUiThread(() =>
         {
             if (Claims?.ClaimGroups == null)
