@@ -43,7 +43,7 @@ namespace Dradanor.Mobile.App.Core.Models.Providers
         public bool IsPageNumValid => PageNum > 0;
 
         [JsonIgnore]
-        public bool IsPageSize => PageSize > 0;
+        public bool IsPageSizeValid => PageSize > 0;
 
         public void Init()
         {

@@ -299,7 +299,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels.Providers
         {
             bool clickValid = false;
             InvalidOperationException exception = null;
-            if (!SearchParameters.IsPageNumValid && !SearchParameters.IsPageSize)
+            if (!SearchParameters.IsPageNumValid && !SearchParameters.IsPageSizeValid)
             {
                 exception = new InvalidOperationException($"Attempting provider search with an invalid page number and page size.");
             }
@@ -307,7 +307,7 @@ namespace Dradanor.Mobile.App.Core.ViewModels.Providers
             {
                 exception = new InvalidOperationException($"Attempting provider search with an invalid page number.");
             }
-            else if (!SearchParameters.IsPageSize)
+            else if (!SearchParameters.IsPageSizeValid)
             {
                 exception = new InvalidOperationException($"Attempting provider search with an invalid page size.");
             }
