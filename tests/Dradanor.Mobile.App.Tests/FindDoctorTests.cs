@@ -42,6 +42,14 @@ namespace Dradanor.Mobile.App.Tests
             Assert.DoesNotContain("Please enter a valid search query.", Device.Screen());
         }
 
+        [Fact]
+        public void LocationServicesOffAskToBeEnabledAndEnableOpensTheLocationSettings()
+        {
+            Assert.Contains("dialog: \"Location Services\"", OpenFindADoctor(false, "off"));
+            Device.Tap("Enable");
+            Assert.Contains("intent: android.settings.LOCATION_SOURCE_SETTINGS", Device.Screen());
+        }
+
         [Theory]
         [InlineData(null, null, "Family Medicine", "#ProviderSearch_LocationError \"Current Location is not available. Please enter a valid location.\"")]
         [InlineData(null, "Nowhere", "Family Medicine", "#ProviderSearch_LocationError \"Please enter a valid location.\"")]

@@ -1,5 +1,5 @@
 // Stand-in for Android.Locations.LocationManager: the device's position is the setting DRADANOR_LOCATION (as Maui's Geolocation reads it);
-// unset means no fix, so listeners hear nothing.
+// unset means no fix, so listeners hear nothing; "off" means the device's location services are off: every provider answers disabled, and no fix.
 using Android.OS;
 using AndroidHost;
 
@@ -21,7 +21,7 @@ namespace Android.Locations
 
         internal static LocationManager Instance { get; } = new LocationManager();
 
-        public bool IsProviderEnabled(string provider) => Providers.Contains(provider);
+        public bool IsProviderEnabled(string provider) => Providers.Contains(provider) && Environment.GetEnvironmentVariable("DRADANOR_LOCATION") != "off";
 
         public string GetBestProvider(Criteria criteria, bool enabledOnly) => criteria.Accuracy == Accuracy.Fine ? GpsProvider : NetworkProvider;
 
